@@ -236,9 +236,9 @@ namespace Torvavan.Common
                         topPrice = candleLine[i].Close;
                         bottonPrice = candleLine[i].Open;
                         topColor = drawColor;
-                        // An up candle is filled only for LineType.Fill. Otherwise fillColor is
+                        // An up candle is filled only for LineType.CandleLine_Soild. Otherwise fillColor is
                         // null and the body is hollow. Down candles are always filled.
-                        fillColor = lineType == LineType.Fill ? drawColor : null;
+                        fillColor = lineType == LineType.CandleLine_Soild ? drawColor : null;
                     }
                     //收盘价小于或等于开盘价
                     else

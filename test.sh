@@ -1,0 +1,11 @@
+#!/usr/bin/env bash
+# Builds the solution and runs the tests on a clean checkout.
+set -euo pipefail
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null 2>&1; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete
+fi
+export MONO_IOMAP=all
+dotnet build Torvavan.slnx -c Release
+dotnet test tests/Torvavan.Tests/Torvavan.Tests.csproj -c Release --no-build
