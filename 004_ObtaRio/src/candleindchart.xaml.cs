@@ -401,8 +401,8 @@ namespace ObtaRio
                         // Example: max 5 and min -0.5 give a top of 5 * 1.15 = 5.75, a bottom of
                         // -0.5 * 1.15 = -0.575, a span of 6.325 and RowValue_ind 6.325 / 3 ≈
                         // 2.108.
-                        MaxDif_ind = maxPrice_ind * (1 + MathsHelper.GetSign(maxPrice_ind) * edge) - minPrice_ind * (1 - MathsHelper.GetSign(minPrice_ind) * edge);
-                        MaxDrawingPrice_ind = maxPrice_ind * (1 + MathsHelper.GetSign(maxPrice_ind) * edge);
+                        MaxDif_ind = maxPrice_ind * (1 + Math.Sign(maxPrice_ind) * edge) - minPrice_ind * (1 - Math.Sign(minPrice_ind) * edge);
+                        MaxDrawingPrice_ind = maxPrice_ind * (1 + Math.Sign(maxPrice_ind) * edge);
                         RowValue_ind = MaxDif_ind / Rows_ind;
                     }
                     else
