@@ -1,6 +1,9 @@
 using log4net;
 using System;
 
+// log4net reads its settings from the program's App.config.
+[assembly: log4net.Config.XmlConfigurator]
+
 namespace Torvavan.Common
 {
     /// <summary>

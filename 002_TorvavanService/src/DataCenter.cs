@@ -148,6 +148,46 @@ namespace Torvavan.Service
             }
         }
 
+        /// <summary>
+        /// 连接行情服务，并通过StatusChanged通知连接状态
+        /// </summary>
+        public bool Connect()
+        {
+            try
+            {
+                iQuotationService.Init();
+                if (StatusChanged != null)
+                {
+                    StatusChanged.Invoke(this, true);
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(MethodBase.GetCurrentMethod().Name, ex);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 断开行情服务
+        /// </summary>
+        public void DisConnect()
+        {
+            try
+            {
+                iQuotationService.CloseWebSocket();
+                if (StatusChanged != null)
+                {
+                    StatusChanged.Invoke(this, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(MethodBase.GetCurrentMethod().Name, ex);
+            }
+        }
+
         public void Reset()
         {
             try

@@ -328,7 +328,7 @@ namespace Torvavan.Service
                 request.Selection.Periodicity = cycleType;
 
                 //发送请求并获取响应
-                HistoryResponse response=  client.HistoryHandle(request)  ;
+                HistoryResponse response=  client.HistoryHandle(request) as HistoryResponse;
                 if (response == null || response.Bars == null || response.Bars.Length == 0)
                 {
                     return new CandleLine();

@@ -64,8 +64,8 @@ namespace Torvavan.Service
         {
             try
             {
-                // The feed address is fixed in code, trailing space included.
-                websocket = new WebSocket4Net.WebSocket("ws://203.0.113.10:5000/ ");
+                // The feed address is read from the "QuotationUrl" app setting.
+                websocket = new WebSocket4Net.WebSocket(ConfigHelper.GetAppsettingValue("QuotationUrl"));
                 websocket.Open();
 
                 // The handler is attached after Open, so messages arriving between the two calls

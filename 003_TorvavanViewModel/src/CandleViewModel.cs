@@ -607,14 +607,14 @@ namespace Torvavan.ViewModel
                         MinuteTrend = "分时";
                         string symbolName = SelectedSymbolItem.symbolName;
                         //生成分时图
-                        CandleSource = idatacenter.GetData<CandleLine>(DataType.SymbolMinuteTrend, SelectedSymbolItem.symbolName);
+                        CandleSource = idatacenter.GetData<CandleLine>(DataType.MinuteTrend, SelectedSymbolItem.symbolName);
                         // Pre-fetches the one-day "symbol_1" series in the background, presumably
                         // so a later multi-day switch finds it ready. The result is discarded
                         // here.
                         Task.Factory.StartNew(() =>
                         {
                             string temp = SelectedSymbolItem.symbolName + "_" + 1;
-                            idatacenter.GetData<CandleLine>(DataType.SymbolDaysLessK, temp);
+                            idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, temp);
                         });
                         if (CandleSource == null || CandleSource.Count == 0)
                         {
@@ -659,7 +659,7 @@ namespace Torvavan.ViewModel
                     {
                         string temp = SelectedSymbolItem.symbolName + "_" + SelectMultiDays;
                         //获取多日分时图
-                        CandleSource = idatacenter.GetData<CandleLine>(DataType.SymbolDaysLessK, temp);
+                        CandleSource = idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, temp);
                         if (CandleSource != null)
                         {
                             UpdateSubIndSource();
@@ -674,7 +674,7 @@ namespace Torvavan.ViewModel
                             if (days < MaxDays)
                             {
                                 string temp2 = SelectedSymbolItem.symbolName + "_" + days;
-                                idatacenter.GetData<CandleLine>(DataType.SymbolDaysLessK, temp2);
+                                idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, temp2);
                             }
                         });
 
@@ -736,7 +736,7 @@ namespace Torvavan.ViewModel
                 {
                     return;
                 }
-                if (e.DataType == DataType.SymbolLessK)
+                if (e.DataType == DataType.Candle)
                 {
                     // Candle keys have the form "symbol_type", for example "EURUSD_60S". Keys with
                     // fewer than two parts are ignored.
@@ -752,7 +752,7 @@ namespace Torvavan.ViewModel
                         UpDateSource(SelectedSymbolItem.symbolName, SelectionOptionType);
                     }
                 }
-                else if (e.DataType == DataType.SymbolMinuteTrend)
+                else if (e.DataType == DataType.MinuteTrend)
                 {
                     if (e.StockCode == SelectedSymbolItem.symbolName)
                     {
@@ -760,12 +760,11 @@ namespace Torvavan.ViewModel
                     }
 
                 }
-                else if (e.DataType == DataType.SymbolDaysLessK)
+                else if (e.DataType == DataType.MultiMinuteTrend)
                 {
                     string[] codeArray = e.StockCode.Split('_');
-                    // Requires more than two parts, so a two-part key such as "symbol_2" never
-                    // passes this check.
-                    if (codeArray != null && codeArray.Length > 2)
+                    // Multi-day keys have the form "symbol_days", for example "EURUSD_2".
+                    if (codeArray != null && codeArray.Length > 1)
                     {
                         string symbolname = codeArray[0];
                         int days = int.Parse(codeArray[1]);
@@ -822,13 +821,13 @@ namespace Torvavan.ViewModel
                         // "symbol_days" key.
                         if (SelectMultiDays == 0)
                         {
-                            dataType = DataType.SymbolMinuteTrend;
+                            dataType = DataType.MinuteTrend;
                             symbol = symbolName;
                         }
                         else
                         {
                             symbol = symbolName + "_" + SelectMultiDays;
-                            dataType = DataType.SymbolDaysLessK;
+                            dataType = DataType.MultiMinuteTrend;
                         }
 
                         CandleSource = idatacenter.GetData<CandleLine>(dataType, symbol);
@@ -863,7 +862,7 @@ namespace Torvavan.ViewModel
                 if (!string.IsNullOrEmpty(symbolName))
                 {
                     string code = symbolName + '_' + symbolType;
-                    CandleSource = idatacenter.GetData<CandleLine>(DataType.SymbolLessK, code);
+                    CandleSource = idatacenter.GetData<CandleLine>(DataType.Candle, code);
 
 
                 }

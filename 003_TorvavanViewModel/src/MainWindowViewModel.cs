@@ -83,9 +83,9 @@ namespace Torvavan.ViewModel
                 {
                     TradeModes = new List<TradeMode>();
                 }
-                TradeModes.Add(new TradeMode { Methods = TradeMethods.None, Caption = "标准成交" });
-                TradeModes.Add(new TradeMode { Methods = TradeMethods.Spot, Caption = "单击成交" });
-                TradeModes.Add(new TradeMode { Methods = TradeMethods.Double, Caption = "双击成交" });
+                TradeModes.Add(new TradeMode { Methods = TradeMethods.Standard, Caption = "标准成交" });
+                TradeModes.Add(new TradeMode { Methods = TradeMethods.Click, Caption = "单击成交" });
+                TradeModes.Add(new TradeMode { Methods = TradeMethods.DoubleClick, Caption = "双击成交" });
             }
             catch (Exception ex)
             {

@@ -1,4 +1,4 @@
-using Torvavan.Common.Config;
+using Torvavan.Common;
 using Torvavan.Service;
 using Torvavan.TradeEngine.Model;
 using GalaSoft.MvvmLight;
@@ -56,7 +56,7 @@ namespace Torvavan.ViewModel
                             Tips = "正在加载默认显示数据....";
                             var index = 0;
                             string symbolName = symbols[index].symbolName + "_" + KLineCycleConfig[index];
-                            iDataCenter.GetData<Models.CandleLine>(DataType.KLine, symbolName);
+                            iDataCenter.GetData<Models.CandleLine>(DataType.Candle, symbolName);
                             ViewModelLocator.Instance.CandleVM.InitIndData();
                             Tips = "数据初始化成功";
                         }

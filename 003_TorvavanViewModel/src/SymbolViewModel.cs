@@ -41,7 +41,7 @@ namespace Torvavan.ViewModel
         }
 
         /// <summary>
-        /// Only SymbolRiskGroup changes are handled; every other data type falls through with no
+        /// Only TradeCycle changes are handled; every other data type falls through with no
         /// effect.
         /// </summary>
         private void IDatacenter_DataChanged(object sender, DataChangedEventArgs e)
@@ -50,7 +50,7 @@ namespace Torvavan.ViewModel
             {
                 switch (e.DataType)
                 {
-                    case DataType.SymbolRiskGroup:
+                    case DataType.TradeCycle:
                         // The key is "<symbolID>_<userType>", the same format used by
                         // QueryDisplaySymbol, QueryRiskGroupInc and GetRiskGroupInc. With no
                         // selected symbol or no logged-in user this throws, and the catch below
@@ -58,7 +58,7 @@ namespace Torvavan.ViewModel
                         string Key = ViewModelLocator.Instance.CandleVM.SelectedSymbolItem.symbolID.ToString() + "_" + ViewModelLocator.Instance.UserVM.User.userType;
                         // This replaces the coefficient list directly, so the "1H" reversal
                         // applied in QueryRiskGroupInc does not happen on this path.
-                        LocationRiskGroupIncSource = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.SymbolRiskGroup, Key);
+                        LocationRiskGroupIncSource = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
                         // Requests candle data for the selected symbol off the calling thread. The
                         // result is not kept here; only the call itself matters.
                         Task.Factory.StartNew(() =>
@@ -66,7 +66,7 @@ namespace Torvavan.ViewModel
                             // The selected symbol is read again inside the task, so it may differ
                             // from the one used to build the key above.
                             var symbolName = ViewModelLocator.Instance.CandleVM.SelectedSymbolItem.symbolName;
-                            iDatacenter.GetData<CandleLine>(DataType.CandleData, symbolName);
+                            iDatacenter.GetData<CandleLine>(DataType.Candle, symbolName);
                         });
                         break;
                     default:
@@ -183,7 +183,7 @@ namespace Torvavan.ViewModel
         {
             get
             {
-                // Not loaded lazily. This stays null until QueryRiskGroupInc or a SymbolRiskGroup
+                // Not loaded lazily. This stays null until QueryRiskGroupInc or a TradeCycle
                 // change assigns it.
                 return _LocationRiskGroupIncSource;
             }
@@ -268,7 +268,7 @@ namespace Torvavan.ViewModel
                         // the list.
                         lock (temp)
                         {
-                            // Issues one SymbolRiskGroup request per displayed symbol in the
+                            // Issues one TradeCycle request per displayed symbol in the
                             // background. The results are not kept here, and the list is returned
                             // without waiting for them.
                             Task.Run(() =>
@@ -277,7 +277,7 @@ namespace Torvavan.ViewModel
                                 {
                                     // For example, symbolID 5 and userType 2 give the key "5_2".
                                     var key = item.symbolID.ToString() + "_" + ViewModelLocator.Instance.UserVM.User.userType;
-                                    var IncRiskgroup = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.SymbolRiskGroup, key);
+                                    var IncRiskgroup = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, key);
                                 }
                             });
                         }
@@ -303,7 +303,7 @@ namespace Torvavan.ViewModel
             try
             {
                 string Key = symbolId + "_" + userType;
-                ObservableCollection<risk_group_inc> temp = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.SymbolRiskGroup, Key);
+                ObservableCollection<risk_group_inc> temp = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
                 // A null lookup leaves LocationRiskGroupIncSource unchanged.
                 if (temp != null)
                 {
@@ -341,7 +341,7 @@ namespace Torvavan.ViewModel
             try
             {
                 string Key = symbolId + "_" + userType;
-                ObservableCollection<risk_group_inc> temp = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.SymbolRiskGroup, Key);
+                ObservableCollection<risk_group_inc> temp = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
                 if (temp != null)
                 {
                     // Returns a copy, so callers can change the list without touching the cached

@@ -46,6 +46,8 @@ namespace Torvavan.ViewModel
             // only the three built-in modes from InitTradeModes remain.
             TradeModes = new List<TradeMode>();
             InitTradeModes();
+            // Standard is the mode in use until the view selects another.
+            SelectedTradeMode = TradeModes[0];
         }
 
         private int tradeMoney;
@@ -81,7 +83,7 @@ namespace Torvavan.ViewModel
             try
             {
                 if (TradeModes == null) { TradeModes = new List<TradeMode>(); }
-                TradeModes.Add(new TradeMode() { Methods = TradeMethods.Normal, Caption = "标准成交" });
+                TradeModes.Add(new TradeMode() { Methods = TradeMethods.Standard, Caption = "标准成交" });
                 TradeModes.Add(new TradeMode() { Methods = TradeMethods.Click, Caption = "单击成交" });
                 TradeModes.Add(new TradeMode() { Methods = TradeMethods.DoubleClick, Caption = "双击成交" });
             }

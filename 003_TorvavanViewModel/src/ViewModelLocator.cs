@@ -2,7 +2,7 @@ using Torvavan.Common;
 using Torvavan.Service;
 using Torvavan.TradeEngine.Model;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Reflection;
 
@@ -45,6 +45,7 @@ namespace Torvavan.ViewModel
                 // VM property returns the same object each time.
                 SimpleIoc.Default.Register<IDataCenter, DataCenter>();
 
+                SimpleIoc.Default.Register<StartUpViewModel>();
                 SimpleIoc.Default.Register<MainWindowViewModel>();
                 SimpleIoc.Default.Register<CandleViewModel>();
                 SimpleIoc.Default.Register<UserViewModel>();

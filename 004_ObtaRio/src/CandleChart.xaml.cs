@@ -105,7 +105,7 @@ namespace ObtaRio
             get { return (string)GetValue(MinuteTrendProperty); }
             set { SetValue(MinuteTrendProperty, value); }
         }
-        public static readonly DependencyProperty MinuteTrendProperty = DependencyProperty.Register("MinuteTrend", typeof(string), typeof(CandleChart), new PropertyMetadata(null));
+        public static readonly DependencyProperty MinuteTrendProperty = DependencyProperty.Register("MinuteTrend", typeof(string), typeof(CandleChart), new PropertyMetadata(null, OnMinuteTrendChanged));
 
 
         private static void OnProductChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -324,7 +324,7 @@ namespace ObtaRio
             { Logger.Error(MethodBase.GetCurrentMethod().Name, ex); }
         }
         public static readonly DependencyProperty CandleLineTypeProperty =
-            DependencyProperty.Register("CandleLineType", typeof(LineType), typeof(CandleChart), new PropertyMetadata(LineType.SolidLine, OnCandleLineTypeChanged));
+            DependencyProperty.Register("CandleType", typeof(LineType), typeof(CandleChart), new PropertyMetadata(LineType.CandleLine_Soild, OnCandleLineTypeChanged));
 
 
         public static readonly DependencyProperty ClosePriceProperty = DependencyProperty.Register("ClosePrice", typeof(double), typeof(CandleChart));
@@ -954,7 +954,7 @@ namespace ObtaRio
                                 DicDrawingTools.DrawTowerLine(DrawingCandleData, drawingcontext, PerPointWidth, PerPriceHeight, MaxPrice_topDrawing, StartXSer);
                                 break;
                             }
-                        case LineType.SolidLine:
+                        case LineType.CandleLine_Soild:
                             {
                                 DicDrawingTools.DrawCandleLine(DrawingCandleData, drawingcontext, PerPointWidth, PerPriceHeight, MaxPrice_topDrawing, CandleType, StartXSer);
                                 break;
@@ -1188,14 +1188,14 @@ namespace ObtaRio
                     // first visible bar. A first bar at 09:30 and a slot offset of 120 give 11:30.
                     // A real candle at that serial overrides this below.
                     var time = DrawingCandleData[0].Time.AddMinutes(xser - StartXSer);
-                    timeTipTextBlock.Text = mouseTime(time, Cycle.分钟);
+                    timeTipTextBlock.Text = mouseTime(time, Cycle.OneMin);
 
                 }
                 var candlepoint = DrawingCandleData.ToList().Find(n => n.XSerial == xser);
                 if (candlepoint != null)
                 {
                     var time = candlepoint.Time;
-                    timeTipTextBlock.Text = mouseTime(time, Cycle.分钟);
+                    timeTipTextBlock.Text = mouseTime(time, Cycle.OneMin);
                 }
                 double valuetip = 0;
                 if (mouseposition.Y + offset.Y <= CanvasHeight + offset_height && mouseposition.Y > 0) { valuetip = DicDrawingTools.GetPriveValue(mouseposition.Y - offset_height, PerPriceHeight, MaxPrice_topDrawing); }
@@ -1235,20 +1235,20 @@ namespace ObtaRio
         /// <summary>
         /// Every call in this control passes the minute cycle, so tips always show yy/MM/dd HH:mm.
         /// </summary>
-        string mouseTime(DateTime time, Cycle cycle = Cycle.分钟)
+        string mouseTime(DateTime time, Cycle cycle = Cycle.OneMin)
         {
             string timestr = "";
             try
             {
-                if (cycle == Cycle.分钟 || cycle == Cycle.一分钟 || cycle == Cycle.三分钟 || cycle == Cycle.五分钟 || cycle == Cycle.十五分钟)
+                if (cycle == Cycle.OneMin || cycle == Cycle.FiveMin || cycle == Cycle.Quarter)
                 {
                     timestr = time.ToString("yy/MM/dd") + " " + time.ToString("HH:mm");
                 }
-                else if (cycle == Cycle.一小 || cycle == Cycle.三小)
+                else if (cycle == Cycle.OneHour)
                 {
                     timestr = time.ToString("yy/MM/dd");
                 }
-                else if (cycle == Cycle.月线)
+                else if (cycle == Cycle.OneMonth)
                 {
                     timestr = time.ToString("yy/MM");
                 }
@@ -1821,7 +1821,7 @@ namespace ObtaRio
                         }
                     case "实心线":
                         {
-                            linetype = LineType.SolidLine;
+                            linetype = LineType.CandleLine_Soild;
                             break;
                         }
                     case "美国线":

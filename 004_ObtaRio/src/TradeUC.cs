@@ -346,11 +346,11 @@ namespace ObtaRio
             try
             {
                 var position = 1;
-                if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.INSTANTORDER)//标准下单
+                if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.Standard)//标准下单
                 {
                     StandardShow(position);
                 }
-                else if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.THEDWAYORDER)//立签下单
+                else if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.DoubleClick)//立签下单
                 {
                     ViewModelLocator.Instance.UserCenterVM.PlaceOrder(position);
                 }
@@ -366,11 +366,11 @@ namespace ObtaRio
             try
             {
                 var position = -1;
-                if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.INSTANTORDER)//标准下单
+                if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.Standard)//标准下单
                 {
                     StandardShow(position);
                 }
-                else if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.THEDWAYORDER)//立签下单
+                else if (ViewModelLocator.Instance.TradeMethodVM.SelectedTradeMode.Methods == TradeMethods.DoubleClick)//立签下单
                 {
                     ViewModelLocator.Instance.UserCenterVM.PlaceOrder(position);
                 }

@@ -55,7 +55,7 @@ namespace ObtaRio
         /// <param name="text">异常信息</param>
         /// <param name="title">标题</param>
         /// <param name="button">显示按钮</param>
-        public static MessageBoxResult ShowMessage(string text, string title, MessageBoxButton button, Window owner = null, bool isModalWindow = true, bool isTopmost = false)
+        public static MessageBoxResult ShowMessage(string text, string title, MessageBoxButton button = MessageBoxButton.OK, Window owner = null, bool isModalWindow = true, bool isTopmost = false)
         {
             try
             {

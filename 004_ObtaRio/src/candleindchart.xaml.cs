@@ -682,13 +682,13 @@ namespace ObtaRio
                                 {
                                     switch (_lines[j])
                                     {
-                                        case LineType.VOLChart:
+                                        case LineType.BarChart:
                                             DicDrawingTools.DrawBarChart(IndDrawingData[j], dc, PerPointWidth, PerPriceHeight, MaxDrawingPrice_ind, zeroHeight);
                                             break;
-                                        case LineType.Line:
+                                        case LineType.PolyLine:
                                             DicDrawingTools.DrawPolyLine(IndDrawingData[j], dc, PerPointWidth, PerPriceHeight, MaxDrawingPrice_ind, lineColor[j], StartXser);
                                             break;
-                                        case LineType.VolColor:
+                                        case LineType.VerTicalLine:
                                             DicDrawingTools.DrawVerTicalLine(IndDrawingData[j], dc, PerPointWidth, PerPriceHeight, maxPrice_ind, zeroHeight, StartXser);
                                             break;
                                         default:

@@ -380,7 +380,7 @@ namespace ObtaRio.UserUC.PgUserCenter
                 if (string.IsNullOrEmpty(SqlWhere_customer))
                 {
                     int symbolid = Convert.ToInt32(cbSymbol_Customer.SelectedValue);
-                    int symboltype = Convert.ToInt32(cbSymbolType_Customer.SelectedValue);
+                    string symboltype = Convert.ToString(cbSymbolType_Customer.SelectedValue);
                     int position = Convert.ToInt32(cbPosition_Customer.SelectedValue);
                     int status = Convert.ToInt32(cbProfit_Customer.SelectedValue);
 
@@ -396,9 +396,9 @@ namespace ObtaRio.UserUC.PgUserCenter
                     }
 
                     ////类型
-                    if (symboltype != -100)
+                    if (symboltype != "-100")
                     {
-                        SqlWhere_customer = string.Format("{0} and type = {1}", SqlWhere_customer, symboltype);
+                        SqlWhere_customer = string.Format("{0} and type = '{1}'", SqlWhere_customer, EscapeSqlText(symboltype));
                     }
 
                     //// 持仓方向
