@@ -8,4 +8,7 @@ if ! command -v mono >/dev/null 2>&1; then
 fi
 export MONO_IOMAP=all
 dotnet build Torvavan.slnx -c Release
+# The stub trading server (stubs/) answers the service tests; stopped when this script ends.
+bash stubs/run-server.sh --background
+trap 'bash stubs/run-server.sh --stop' EXIT
 dotnet test tests/Torvavan.Tests/Torvavan.Tests.csproj -c Release --no-build
