@@ -15,12 +15,7 @@ namespace Torvavan.Tests
     /// </summary>
     public class ServiceRulesTests
     {
-        // Mono finds a config endpoint's contract by scanning the loaded assemblies; the first scan
-        // fails once on Torvavan.Common's WPF types, after which clients build from config.
-        static ServiceRulesTests()
-        {
-            try { new HistoryServiceClient().Abort(); } catch (Exception) { }
-        }
+        static ServiceRulesTests() { TestSupport.BuildFirstClient(); }
 
         private static DataCenter NewDataCenter()
         {

@@ -16,19 +16,12 @@ namespace Torvavan.Tests
     [Collection("StubServer")]
     public class StubServerTests
     {
+        static StubServerTests() { TestSupport.BuildFirstClient(); }
+
         private const string Phone = "13800000002", Password = "trade002", UserId = "2";
 
-        // Under Mono the first duplex client built from App.config fails once (its contract lookup
-        // scans assemblies that reference WPF); building one here takes that failure. Its CloseService
-        // waits out the close timeout under Mono, so the tests log out and leave it to the process end.
-        static StubServerTests() { new UserServices(); }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 10)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!done()) { if (DateTime.Now > end) { return false; } Thread.Sleep(100); }
-            return true;
-        }
+        // UserServices.CloseService waits out the close timeout under Mono, so the tests log out
+        // and leave the duplex client to the process end.
 
         [Fact]
         public void UserServices_LoginChecksThePasswordAndPaymentIsNotOffered()
@@ -89,7 +82,7 @@ namespace Torvavan.Tests
             Assert.True(account.balance < 5000);
             var tooMuch = po.OrderTrade(2, account.accountID, 1, 5000, 1980.5m, 1, "60S");
             var placed = po.OrderTrade(2, account.accountID, -1, 10, 1980.5m, 1, "60S");
-            bool told = WaitFor(() => pushed != null);
+            bool told = TestSupport.WaitFor(() => pushed != null);
             decimal after = us.queryUserAccountInfo(UserId).Data.balance;
             po.CloseService();
             us.Logout(UserId);
@@ -122,7 +115,7 @@ namespace Torvavan.Tests
             SocketResult tick = null;
             qs.MessageReceived += (s, r) => tick = r;
             qs.Init();
-            bool got = WaitFor(() => tick != null);
+            bool got = TestSupport.WaitFor(() => tick != null);
             qs.CloseWebSocket();
 
             Assert.True(got);

@@ -25,9 +25,7 @@ namespace Torvavan.Tests
 
         public ViewModelJobFixture()
         {
-            // Under Mono the first WCF client of a process fails while it looks through the loaded
-            // assemblies for its contract (Torvavan.Common's WPF types do not load there); later ones work.
-            try { new Torvavan.Service.SymbolServiceRef.SymbolServiceClient().Abort(); } catch (Exception) { }
+            TestSupport.BuildFirstClient();
             Started = ViewModelLocator.Instance.StartUpVM.Init();
             var userVM = ViewModelLocator.Instance.UserVM;
             userVM.OnLoginEvent += r => Logins.Add(r);
@@ -59,17 +57,6 @@ namespace Torvavan.Tests
         private static ViewModelLocator L { get { return ViewModelLocator.Instance; } }
 
         public ViewModelJobTests(ViewModelJobFixture fx) { this.fx = fx; }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!done())
-            {
-                if (DateTime.Now > end) { return false; }
-                Thread.Sleep(100);
-            }
-            return true;
-        }
 
         private static string Where { get { return string.Format("where userid = {0}", L.UserID); } }
         private static string CustomersWhere { get { return string.Format("where directAgentID = {0} and userid != {0}", L.UserID); } }
@@ -123,12 +110,12 @@ namespace Torvavan.Tests
         public void J05_CandlesOfASymbolAndCycleFollowTheTicks()
         {
             SelectSymbolAndCycle();
-            Assert.True(WaitFor(() => L.CandleVM.CandleSource != null && L.CandleVM.CandleSource.Count > 0));
+            Assert.True(TestSupport.WaitFor(() => L.CandleVM.CandleSource != null && L.CandleVM.CandleSource.Count > 0));
             var before = L.CandleVM.CandleSource;
             int count = before.Count;
             DateTime lastTime = before[count - 1].Time;
             // A tick of the symbol updates the last bar or appends one; the chart gets a new line.
-            Assert.True(WaitFor(() => L.CandleVM.CandleSource != before));
+            Assert.True(TestSupport.WaitFor(() => L.CandleVM.CandleSource != before));
             var after = L.CandleVM.CandleSource;
             Assert.True(after.Count > count || after[after.Count - 1].Time != lastTime);
         }
@@ -149,7 +136,7 @@ namespace Torvavan.Tests
         [Fact]
         public void J07_PlaceOrderThenTodaysOrdersAndTheAccountChange()
         {
-            Assert.True(WaitFor(() => L.UserVM.UserAccount != null));
+            Assert.True(TestSupport.WaitFor(() => L.UserVM.UserAccount != null));
             decimal balance = L.UserVM.UserAccount.balance;
             L.UserCenterVM.QueryOrderByCurrentDay(1, 100000, " " + Where);
             int orders = L.UserCenterVM.LocationBinaryOrderSource.Count;
@@ -169,13 +156,13 @@ namespace Torvavan.Tests
 
             Assert.True(result.Success, result.Msg);
             // The server pushes the new order through the duplex channel.
-            Assert.True(WaitFor(() => pushed != null));
+            Assert.True(TestSupport.WaitFor(() => pushed != null));
             L.UserVM.OnServiceFeedBack -= feedBack;
             Assert.True(pushed.Msg.Success);
-            Assert.True(WaitFor(() => L.UserCenterVM.LocationBinaryOrderSource.Count > orders));
-            Assert.True(WaitFor(() => L.UserVM.UserAccount.balance != balance));
+            Assert.True(TestSupport.WaitFor(() => L.UserCenterVM.LocationBinaryOrderSource.Count > orders));
+            Assert.True(TestSupport.WaitFor(() => L.UserVM.UserAccount.balance != balance));
             // The open order gets its countdown from the timer that today's orders start.
-            Assert.True(WaitFor(() => L.UserCenterVM.LocationBinaryOrderSource.Any(o => o.status == "open" && o.CountDown != null)));
+            Assert.True(TestSupport.WaitFor(() => L.UserCenterVM.LocationBinaryOrderSource.Any(o => o.status == "open" && o.CountDown != null)));
         }
 
         [Fact]

@@ -1,0 +1,32 @@
+using System;
+using System.Threading;
+
+namespace Torvavan.Tests
+{
+    internal static class TestSupport
+    {
+        /// <summary>
+        /// Under Mono a client built from App.config finds its contract by scanning the loaded
+        /// assemblies; the first scan fails once on Torvavan.Common's WPF types, after which clients
+        /// build. Each class that builds clients first builds a throwaway one here, one at a time.
+        /// </summary>
+        internal static void BuildFirstClient()
+        {
+            lock (typeof(TestSupport))
+            {
+                try { new Torvavan.Service.HistoryDataServiceRef.HistoryServiceClient().Abort(); } catch (Exception) { }
+            }
+        }
+
+        internal static bool WaitFor(Func<bool> done, int seconds = 20)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!done())
+            {
+                if (DateTime.Now > end) { return false; }
+                Thread.Sleep(100);
+            }
+            return true;
+        }
+    }
+}
