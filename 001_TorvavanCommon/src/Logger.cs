@@ -13,9 +13,13 @@ namespace Torvavan.Common
     {
         static readonly ILog log = LogManager.GetLogger("Torvavan");
 
+        /// <summary>
+        /// Logs the exception and hands it to ExceptionHelper, which tells of a lost connection.
+        /// </summary>
         public static void Error(string methodName, Exception ex)
         {
             log.Error(methodName, ex);
+            ExceptionHelper.Instance.ExecException(ex);
         }
 
         public static void Info(string msg)

@@ -74,6 +74,21 @@ namespace Torvavan.Tests
         }
 
         [Fact]
+        public void LoggedConnectionFailuresTellOfALostSession()
+        {
+            var senders = new System.Collections.Generic.List<object>();
+            EventHandler<string> handler = (sender, e) => senders.Add(sender);
+            ExceptionHelper.Instance.OnSessionClosed += handler;
+            var lost = new System.ServiceModel.CommunicationException("lost");
+            Logger.Error("Call", new InvalidOperationException("not a connection failure"));
+            Logger.Error("Call", lost);
+            ExceptionHelper.Instance.OnSessionClosed -= handler;
+
+            Assert.Contains(lost, senders);
+            Assert.DoesNotContain(senders, s => s is InvalidOperationException);
+        }
+
+        [Fact]
         public void PaymentHashesAreHexDigestsThatDependOnCodeAndPurpose()
         {
             string pay = Encryption.GetPayMoneyHash("100");
