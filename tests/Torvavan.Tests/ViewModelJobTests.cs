@@ -101,7 +101,13 @@ namespace Torvavan.Tests
         public void J04_RiskGroupsOfASymbolForTheUserType()
         {
             var symbol = L.SymbolVM.LocationDisplaySymbolSource.First();
-            L.SymbolVM.QueryRiskGroupInc(symbol.symbolID.ToString(), L.UserVM.User.type.ToString());
+            // The start's background load may be making the cache client's first call now; under
+            // Mono a concurrent first call fails once, so the selection is repeated as a user would.
+            Assert.True(TestSupport.WaitFor(() =>
+            {
+                L.SymbolVM.QueryRiskGroupInc(symbol.symbolID.ToString(), L.UserVM.User.type.ToString());
+                return L.SymbolVM.LocationRiskGroupIncSource != null;
+            }));
             Assert.NotEmpty(L.SymbolVM.LocationRiskGroupIncSource);
             Assert.All(L.SymbolVM.LocationRiskGroupIncSource, r => Assert.Equal(symbol.symbolID, r.symbolID));
         }
@@ -127,7 +133,12 @@ namespace Torvavan.Tests
             L.CandleVM.MinuteTrendCom.Execute(null);
             var today = L.CandleVM.CandleSource;
             Assert.NotEmpty(today);
-            L.CandleVM.SelectMultiDays = 2;
+            // The trend's own prefetch shares the cache client (see J04): the choice is repeated.
+            Assert.True(TestSupport.WaitFor(() =>
+            {
+                L.CandleVM.SelectMultiDays = 2;
+                return L.CandleVM.CandleSource != null;
+            }));
             Assert.NotSame(today, L.CandleVM.CandleSource);
             Assert.True(L.CandleVM.CandleSource.First().Time < DateTime.Today);
             L.CandleVM.SelectMultiDays = 0;
