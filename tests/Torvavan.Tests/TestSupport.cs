@@ -1,5 +1,10 @@
 using System;
 using System.Threading;
+using Xunit;
+
+// Test classes run one at a time: Mono has crashed the test host inside a test's first call to a
+// generic Assert.Equal while another test class was compiling its own first calls.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Torvavan.Tests
 {
