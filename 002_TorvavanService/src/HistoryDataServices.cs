@@ -133,7 +133,7 @@ namespace Torvavan.Service
                             Average = (bar.Open + bar.Close + bar.High + bar.Low) / 4,
                             Timestamp = bar.Date.ConvertToUnixTime(),
                             Time = bar.Date,
-                            XSerial =serialNumber
+                            XSerial =serialNumber - 1
                         };
                         //修改最后一根 使用相同时间的最后一根
                         result[result.Count- 1] = arg;
@@ -348,8 +348,8 @@ namespace Torvavan.Service
 
                 TradeTime tradetime = null;
 
-                // A cached window is reused as-is even if it was computed on an earlier day.
-                if (TradeTimeList.ContainsKey(stockName))
+                // A cached window is reused only on the day it was computed for.
+                if (TradeTimeList.ContainsKey(stockName) && TradeTimeList[stockName].StartTime.Date == DateTime.Today)
                 {
                     tradetime = TradeTimeList[stockName];
                 }
@@ -391,7 +391,7 @@ namespace Torvavan.Service
                                 Average = (bar.Open + bar.Close + bar.High + bar.Low) / 4,
                                 Timestamp = bar.Date.ConvertToUnixTime(),
                                 Time = bar.Date,
-                                XSerial= serialNumber
+                                XSerial= serialNumber - 1
                             };
                             //修改最后一根 使用相同时间的最后一根
                             result[result.Count- 1] = arg;

@@ -66,18 +66,18 @@ namespace Torvavan.Service
             {
                 // The feed address is read from the "QuotationUrl" app setting.
                 websocket = new WebSocket4Net.WebSocket(ConfigHelper.GetAppsettingValue("QuotationUrl"));
-                websocket.Open();
-
-                // The handler is attached after Open, so messages arriving between the two calls
-                // are not delivered.
+                // The handler is attached before Open, so the first messages are delivered too.
                 websocket.MessageReceived += Websocket_MessageReceived;
+                websocket.Open();
             }
             catch (Exception ex)
             {
                 Logger.Error(System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
 
+                // The failed socket is released and the connection is tried again a second later.
+                if (websocket != null) { websocket.Dispose(); }
                 //重新连接
-                Init();
+                System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => Init());
             }
         }
 

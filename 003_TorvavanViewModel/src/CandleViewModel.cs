@@ -608,6 +608,8 @@ namespace Torvavan.ViewModel
                         string symbolName = SelectedSymbolItem.symbolName;
                         //生成分时图
                         CandleSource = idatacenter.GetData<CandleLine>(DataType.MinuteTrend, SelectedSymbolItem.symbolName);
+                        // The candle chart's main indicator does not belong on the trend.
+                        UpdateMainIndSource();
                         // Pre-fetches the one-day "symbol_1" series in the background, presumably
                         // so a later multi-day switch finds it ready. The result is discarded
                         // here.
@@ -678,6 +680,11 @@ namespace Torvavan.ViewModel
                             }
                         });
 
+                    }
+                    else if (SelectMultiDays == 0)
+                    {
+                        // Back to the one-day trend.
+                        UpDateSource();
                     }
                 }
 
@@ -932,25 +939,25 @@ namespace Torvavan.ViewModel
         {
             try
             {
-                // The lookups run in the background. Each reads SelectedSymbolItem again, so a
-                // symbol change mid-task can mix values from two symbols. Exceptions here are not
-                // caught by the surrounding try.
+                // The lookups run in the background, both for the symbol selected when they start.
+                // Exceptions here are not caught by the surrounding try.
+                var symbol = SelectedSymbolItem;
                 Task.Factory.StartNew(() =>
                 {
-                    if (SelectedSymbolItem == null)
+                    if (symbol == null)
                     {
                         return;
                     }
-                    if (!openCache.ContainsKey(SelectedSymbolItem.symbolName))
+                    if (!openCache.ContainsKey(symbol.symbolName))
                     {
-                        openCache[SelectedSymbolItem.symbolName] = (double)iHistoryDataService.GetTodayOpenPrice(SelectedSymbolItem.symbolName);
+                        openCache[symbol.symbolName] = (double)iHistoryDataService.GetTodayOpenPrice(symbol.symbolName);
                     }
-                    if (!closeCache.ContainsKey(SelectedSymbolItem.symbolName))
+                    if (!closeCache.ContainsKey(symbol.symbolName))
                     {
-                        closeCache[SelectedSymbolItem.symbolName] = (double)iHistoryDataService.GetLastClosePrice(SelectedSymbolItem.symbolName);
+                        closeCache[symbol.symbolName] = (double)iHistoryDataService.GetLastClosePrice(symbol.symbolName);
                     }
-                    OpenPrice = openCache[SelectedSymbolItem.symbolName];
-                    ClosePrice = closeCache[SelectedSymbolItem.symbolName];
+                    OpenPrice = openCache[symbol.symbolName];
+                    ClosePrice = closeCache[symbol.symbolName];
                 });
 
             }

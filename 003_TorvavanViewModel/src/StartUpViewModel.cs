@@ -49,7 +49,8 @@ namespace Torvavan.ViewModel
                         iDataCenter.Init();
                         Tips = "正在加载商品列表...";
                         tipMsg = "加载商品数据异常，请检查并稍后重启";
-                        if (TryGetSymbols(out symbols))
+                        result = TryGetSymbols(out symbols);
+                        if (result)
                         {
                             Tips = "正在加载行情数据....";
                             tipMsg = "行情数据加载异常，请检查并稍后重启";
@@ -83,7 +84,7 @@ namespace Torvavan.ViewModel
             try
             {
                 var result = iSymbolService.QuerySymbols();
-                if (result.Success)
+                if (result.Success && result.Data != null && result.Data.Count > 0)
                 {
                     value = result.Data;
                     return true;

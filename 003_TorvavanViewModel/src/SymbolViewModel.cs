@@ -55,10 +55,9 @@ namespace Torvavan.ViewModel
                         // QueryDisplaySymbol, QueryRiskGroupInc and GetRiskGroupInc. With no
                         // selected symbol or no logged-in user this throws, and the catch below
                         // logs it.
-                        string Key = ViewModelLocator.Instance.CandleVM.SelectedSymbolItem.symbolID.ToString() + "_" + ViewModelLocator.Instance.UserVM.User.userType;
-                        // This replaces the coefficient list directly, so the "1H" reversal
-                        // applied in QueryRiskGroupInc does not happen on this path.
-                        LocationRiskGroupIncSource = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
+                        // The coefficient list is loaded as QueryRiskGroupInc loads it, with its "1H"
+                        // reversal.
+                        QueryRiskGroupInc(ViewModelLocator.Instance.CandleVM.SelectedSymbolItem.symbolID.ToString(), ViewModelLocator.Instance.UserVM.User.userType.ToString());
                         // Requests candle data for the selected symbol off the calling thread. The
                         // result is not kept here; only the call itself matters.
                         Task.Factory.StartNew(() =>

@@ -193,9 +193,9 @@ namespace Torvavan.ViewModel
         /// </summary>
         public static void Reset()
         {
-            // Locks on the current instance; if no locator exists yet, the null field makes lock
-            // throw. The new locator registers the types again in the container.
-            lock (_ViewModelLocator)
+            // Locks on the locator type, which exists before any locator does. The new locator
+            // registers the types again in the container.
+            lock (typeof(ViewModelLocator))
             {
                 _ViewModelLocator = new ViewModelLocator();
             }

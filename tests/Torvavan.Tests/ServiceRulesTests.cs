@@ -103,6 +103,38 @@ namespace Torvavan.Tests
             Assert.Equal(2, line.Count);
             Assert.Equal(99, line[1].Open);
             Assert.Equal(1, line[1].XSerial);
+
+            // A five-minute bar takes the ticks of its five minutes, then the next bar starts.
+            dc.SetData(DataType.Candle, "TESTSYM_300S", new CandleLine { new CandlePoint { Open = 100, High = 100, Low = 100, Close = 100, Time = t0 } });
+            dc.SetData(DataType.Candle, "TESTSYM_15M", new CandleLine());
+            var events = new List<DataChangedEventArgs>();
+            dc.DataChanged += (s, e) => events.Add(e);
+            dc.SetData(DataType.Instant, "TESTSYM", Tick(t0.AddMinutes(4), 102));
+            dc.SetData(DataType.Instant, "TESTSYM", Tick(t0.AddMinutes(6), 103));
+            line = dc.GetData<CandleLine>(DataType.Candle, "TESTSYM_300S");
+            Assert.Equal(2, line.Count);
+            Assert.Equal(102, line[0].Close);
+            // The first tick on an empty line is announced with the new one-point line.
+            var first = Assert.Single(events, e => e.StockCode == "TESTSYM_15M" && e.ChangedType == ChangedType.New);
+            Assert.Single((CandleLine)first.Data);
+        }
+
+        [Fact]
+        public void TrendCaches_ATickOnAOnePointLineAddsAPointAndTheEventCarriesTheNewLine()
+        {
+            var dc = NewDataCenter();
+            var t0 = new DateTime(2026, 12, 14, 10, 0, 0);
+            dc.SetData(DataType.MinuteTrend, "TESTSYM", new CandleLine { new CandlePoint { Open = 100, High = 100, Low = 100, Close = 100, Average = 100, Time = t0 } });
+            dc.SetData(DataType.MultiMinuteTrend, "TESTSYM_2", new CandleLine { new CandlePoint { Open = 100, High = 100, Low = 100, Close = 100, Average = 100, Time = t0 } });
+            var events = new List<DataChangedEventArgs>();
+            dc.DataChanged += (s, e) => events.Add(e);
+            dc.SetData(DataType.Instant, "TESTSYM", Tick(t0.AddSeconds(90), 101));
+            foreach (var type in new[] { DataType.MinuteTrend, DataType.MultiMinuteTrend })
+            {
+                var e = Assert.Single(events, x => x.DataType == type);
+                Assert.Equal(2, ((CandleLine)e.Data).Count);
+                Assert.Same(e.Data, dc.GetData<CandleLine>(type, e.StockCode));
+            }
         }
     }
 }

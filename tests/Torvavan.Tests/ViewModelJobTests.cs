@@ -118,12 +118,12 @@ namespace Torvavan.Tests
             SelectSymbolAndCycle();
             Assert.True(TestSupport.WaitFor(() => L.CandleVM.CandleSource != null && L.CandleVM.CandleSource.Count > 0));
             var before = L.CandleVM.CandleSource;
+            Assert.All(before, b => Assert.True(b.Low <= Math.Min(b.Open, b.Close) && b.High >= Math.Max(b.Open, b.Close)));
             int count = before.Count;
-            DateTime lastTime = before[count - 1].Time;
+            double lastClose = before[count - 1].Close;
             // A tick of the symbol updates the last bar or appends one; the chart gets a new line.
             Assert.True(TestSupport.WaitFor(() => L.CandleVM.CandleSource != before));
-            var after = L.CandleVM.CandleSource;
-            Assert.True(after.Count > count || after[after.Count - 1].Time != lastTime);
+            Assert.True(TestSupport.WaitFor(() => L.CandleVM.CandleSource.Count > count || L.CandleVM.CandleSource[count - 1].Close != lastClose));
         }
 
         [Fact]

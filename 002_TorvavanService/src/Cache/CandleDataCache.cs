@@ -189,9 +189,6 @@ namespace Torvavan.Service.Cache
                             }
 
                             tempLast.Close = sockresult.CurrentPrice;
-                            // The bar time moves to the latest tick, and the next comparison
-                            // truncates it to the minute again.
-                            tempLast.Time = sockresult.CurrentTime;
 
                             newData[count - 1] = tempLast;
                         }
@@ -239,7 +236,7 @@ namespace Torvavan.Service.Cache
                         }
 
                         //通知客户端更新
-                        this.datacenter.RasieDataChanged(DataType.Candle, ChangedType.New, key, temp);
+                        this.datacenter.RasieDataChanged(DataType.Candle, ChangedType.New, key, this.dataCache[key]);
                     }
                 }
             }
@@ -327,7 +324,7 @@ namespace Torvavan.Service.Cache
                 int pointCount = historyResult.Bars.Length;
 
                 // The reference price falls back in order: yesterday's close, today's open, the
-                // first bar dated today, then a bar stamped exactly now. Each step runs only when
+                // first bar dated today, then the latest bar. Each step runs only when
                 // the previous one returned 0 or found nothing.
                 double preDayPrice = (double)this.client.QueryYesterdayClosePrice(symbolName);
 
@@ -344,7 +341,7 @@ namespace Torvavan.Service.Cache
                         }
                         else//没有就初始化（设置为当前时间数据的开盘价）
                         {
-                            preDayPrice = historyResult.Bars.ToList().Find(n => n.Date == DateTime.Now).Open;
+                            preDayPrice = historyResult.Bars.Last().Open;
                         }
                     }
                 }
@@ -371,7 +368,7 @@ namespace Torvavan.Service.Cache
                 // reference of 100 with maxBarDays 1 gives 100 / 1.1 ≈ 90.9.
                 if (tempHigh > (preDayPrice / Math.Pow(1.1, maxBarDays)))
                 {
-                    historyResult.Bars.ToList().Find(n => n.High == tempHigh).Low = Math.Max(maxBar.Open, maxBar.Close);
+                    historyResult.Bars.ToList().Find(n => n.High == tempHigh).High = Math.Max(maxBar.Open, maxBar.Close);
                 }
 
                 for (int i = 0; i < pointCount; i++)
@@ -400,7 +397,7 @@ namespace Torvavan.Service.Cache
                                 Average = (historyPoint.Open + historyPoint.Close + historyPoint.High + historyPoint.Low) / 4,
                                 Timestamp = historyPoint.Date.ConvertToUnixTime(),
                                 Time = historyPoint.Date,
-                                XSerial = xSerial
+                                XSerial = xSerial - 1
                             };
                             temp[temp.Count - 1] = point;
                         }

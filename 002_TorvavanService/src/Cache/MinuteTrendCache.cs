@@ -100,9 +100,10 @@ namespace Torvavan.Service.Cache
                 }
                 int serial = 0;
                 double PreClose = 0;
-                // Yesterday's close is fetched remotely only on the first load of a symbol; later
-                // reloads reuse the cached value even across days until the process restarts.
-                if (!closeCache.TryGetValue(key, out PreClose)) {
+                // Yesterday's close is fetched remotely only on the first load of a symbol each day;
+                // later reloads that day reuse the cached value.
+                string closeKey = key + "_" + DateTime.Today.ToString("yyyyMMdd");
+                if (!closeCache.TryGetValue(closeKey, out PreClose)) {
                     PreClose = Convert.ToDouble(client.QueryYesterdayClosePrice(key));
                 }    //响应bar 
                 TradeTime stockTradeTime = GetDefaultTime(key);
@@ -115,14 +116,14 @@ namespace Torvavan.Service.Cache
                 {
                     PreClose = barlist[0].Open;
                 }
-                closeCache[key] = PreClose;
+                closeCache[closeKey] = PreClose;
 
                 for (int i = 0; i < barlist.Count; i++)
                 {
                     var bar = barlist[i];
                     // Bars with the same timestamp as the previous one replace the last point
-                    // instead of adding a new one. Serial is not advanced, so XSerial stays
-                    // contiguous.
+                    // instead of adding a new one, keeping its XSerial. Serial is not advanced,
+                    // so XSerial stays contiguous.
                     if (i > 0 && barlist[i].Date == barlist[i - 1].Date) //更改最近一条数据
                     {
                         // A repeated bar whose open, high, low and close are all equal is skipped,
@@ -140,7 +141,7 @@ namespace Torvavan.Service.Cache
                                 Average = (i < 5 ? ((bar.Open + bar.Close + bar.High + bar.Low) / 4) : (barlist[i].Close + barlist[i - 1].Close + barlist[i - 2].Close + barlist[i - 3].Close + barlist[i - 4].Close) / 5),
                                 Timestamp = bar.Date.ConvertToUnixTime(),
                                 Time = bar.Date,
-                                XSerial = serial
+                                XSerial = serial - 1
                             };
                             // line.Count - 1 is the point added for the earlier bar with this
                             // timestamp, since the first bar always goes through the add branch.
@@ -240,10 +241,8 @@ namespace Torvavan.Service.Cache
                         return;
                     }
                     var lastbar = pcandle[count - 1];
-                    // Needs at least two points; with exactly one this index is out of range, the
-                    // exception is logged and the tick is dropped. Get reloads lines with one
-                    // point or fewer, which limits how long that state lasts.
-                    var lastBarClose = pcandle[count - 2].Average;
+                    // The prior point's average; a line of one point uses its own.
+                    var lastBarClose = pcandle[Math.Max(count - 2, 0)].Average;
                     // Truncates the last point's time to the minute so the 60-second test measures
                     // from the start of its minute; e.g. 10:15:42 becomes 10:15:00 and a tick at
                     // 10:15:59 still belongs to it.
@@ -278,8 +277,7 @@ namespace Torvavan.Service.Cache
                     {
                         minCahe[key] = pcandle;
                     }
-                    // The Update event passes the line that was read before the swap, not pcandle.
-                    datacenter.RasieDataChanged(DataType.MinuteTrend, ChangedType.Update, key, candle);
+                    datacenter.RasieDataChanged(DataType.MinuteTrend, ChangedType.Update, key, pcandle);
                 }
             }
             catch (Exception ex)

@@ -174,9 +174,8 @@ namespace Torvavan.Service.Cache
                         return;
                     }
                     var lastbar = pcandle[count - 1];
-                    // Needs at least two points; with one point the index throws and the tick is
-                    // dropped for that key.
-                    var lastBarClose = pcandle[count - 2].Average;
+                    // The prior point's average; a line of one point uses its own.
+                    var lastBarClose = pcandle[Math.Max(count - 2, 0)].Average;
                     lastbar.Time = new DateTime(lastbar.Time.Year, lastbar.Time.Month, lastbar.Time.Day, lastbar.Time.Hour, lastbar.Time.Minute, 0);
                     if ((instant.CurrentTime - lastbar.Time).TotalSeconds < 60)
                     {                                                           //同一周期
@@ -205,7 +204,7 @@ namespace Torvavan.Service.Cache
                     {
                         multiMinCahe[itemKey] = pcandle;
                     }
-                    datacenter.RasieDataChanged(DataType.MultiMinuteTrend, ChangedType.Update, itemKey, candle);
+                    datacenter.RasieDataChanged(DataType.MultiMinuteTrend, ChangedType.Update, itemKey, pcandle);
                 }
             }
             catch (Exception ex)
@@ -253,22 +252,22 @@ namespace Torvavan.Service.Cache
                 }
                 int serial = 0;
                 double PreClose = 0;
-                if (!closeCache.TryGetValue(symbol,out PreClose)) {
+                string closeKey = symbol + "_" + DateTime.Today.ToString("yyyyMMdd");
+                if (!closeCache.TryGetValue(closeKey,out PreClose)) {
                     PreClose = Convert.ToDouble(client.QueryYesterdayClosePrice(symbol));
                 }    //响应bar 
                 // The fallback order is yesterday's close, then today's open from the service,
-                // then the close of the bar between 9:30 and 9:31 today.
+                // then the close of the bar between 9:30 and 9:31 today, else of the latest bar.
                 if (PreClose == 0)   //1分钟k线没有开盘价时，先要获取开盘价，才能算出涨跌
                 {
                     PreClose = Convert.ToDouble(client.QueryTodayOpenPrice(symbol));         //第一位就是今天9：30开盘价
                     if (PreClose == 0)
                     {
-                        // Find returns null when no bar falls in that minute, and reading Close
-                        // then throws, so the whole load fails.
-                        PreClose = response.Bars.ToList().Find(n => n.Date >= tempTime && n.Date <= tempTime.AddMinutes(1)).Close;
+                        // When no bar falls in that minute, the latest bar's close is taken.
+                        PreClose = (response.Bars.ToList().Find(n => n.Date >= tempTime && n.Date <= tempTime.AddMinutes(1)) ?? response.Bars.Last()).Close;
                     }
                 }
-                closeCache[symbol] = PreClose;
+                closeCache[closeKey] = PreClose;
                 CandleLine line = new CandleLine();
                        //bar集合分为前5周期，后面连续 周期
                 List<Bar> barlist = response.Bars.ToList().FindAll(n => n.Date >= starttime);
