@@ -350,8 +350,8 @@ namespace Torvavan.Common
                 }
 
                 // Rounding can push the numerator slightly below zero for near-constant windows,
-                // giving NaN.
-                std = Math.Sqrt((cycle * sumSquare - sumVal * sumVal) / divider);
+                // so it is clamped at zero rather than giving NaN.
+                std = Math.Sqrt(Math.Max(0, (cycle * sumSquare - sumVal * sumVal) / divider));
                 result[p] = std;
                 p++;
 
@@ -360,7 +360,7 @@ namespace Torvavan.Common
                     sumVal = sumVal - (data[i - cycle]) + (data[i]);
                     sumSquare = sumSquare - (data[i - cycle] * data[i - cycle]) + (data[i] * data[i]);
 
-                    std = Math.Sqrt((cycle * sumSquare - sumVal * sumVal) / divider);
+                    std = Math.Sqrt(Math.Max(0, (cycle * sumSquare - sumVal * sumVal) / divider));
                     result[p] = std;
                     p++;
                 }

@@ -90,9 +90,9 @@ namespace Torvavan.Common
         }
 
         /// <summary>
-        /// Each entry is split on the second separator; only the first two parts are kept, entries
-        /// without a separator are skipped, and a repeated key throws, so null is returned for the
-        /// whole set.
+        /// Each entry is split at the first separator only, so the value keeps any later ones;
+        /// entries without a separator are skipped, and a repeated key throws, so null is returned
+        /// for the whole set.
         /// </summary>
         public static Dictionary<string, string> GetValues(string[] values, char separator)
         {
@@ -103,7 +103,7 @@ namespace Torvavan.Common
                     Dictionary<string, string> dicValue = new Dictionary<string, string>();
                     foreach (string t in values)
                     {
-                        var tt = t.Split(separator);
+                        var tt = t.Split(new[] { separator }, 2);
                         if (tt != null && tt.Length > 1)
                         {
                             dicValue.Add(tt[0], tt[1]);
@@ -166,8 +166,7 @@ namespace Torvavan.Common
 
         /// <summary>
         /// Looks up key in the "URL" setting, read as ';'-separated "name-url" pairs, and opens it
-        /// with the shell. Because the pair is split on '-', a URL containing '-' is cut at its
-        /// first '-'.
+        /// with the shell. The pair is split at its first '-', so a URL may itself contain '-'.
         /// </summary>
         public static void GetURL(string key)
         {

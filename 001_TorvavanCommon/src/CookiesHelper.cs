@@ -21,17 +21,16 @@ namespace Torvavan.Common
                     if (val == value)
                     {
                         // Same value: only the expiry is pushed out by 7 days rather than adding a
-                        // new cookie.
+                        // new cookie. The response cookie the indexer creates starts empty, so the
+                        // value is set again.
+                        HttpContext.Current.Response.Cookies[key].Value = value;
                         HttpContext.Current.Response.Cookies[key].Expires = DateTime.Now.AddDays(7);
                         return;
                     }
                 }
 
                 HttpCookie cookie = new HttpCookie(key);
-                // The value is stored as a subkey named like the cookie, while GetCookieValues
-                // reads the whole cookie Value, so the read form is "key=value" rather than the
-                // raw value.
-                cookie.Values[key] = value;
+                cookie.Value = value;
                 cookie.Expires = DateTime.Now.AddDays(7);
                 HttpContext.Current.Response.Cookies.Add(cookie);
             }
@@ -42,7 +41,7 @@ namespace Torvavan.Common
         }
 
         /// <summary>
-        /// Reads the response cookies of the current HttpContext; with no context the access throws
+        /// Reads the request cookies of the current HttpContext; with no context the access throws
         /// and false is returned.
         /// </summary>
         public static bool GetCookieValues(string key, out string value)
@@ -50,13 +49,11 @@ namespace Torvavan.Common
             value = null;
             try
             {
-                // Indexing Response.Cookies creates a missing cookie, so this null check does not
-                // detect absence.
-                if (HttpContext.Current.Response.Cookies[key] == null)
+                if (HttpContext.Current.Request.Cookies[key] == null)
                 {
                     return false;
                 }
-                value = HttpContext.Current.Response.Cookies[key].Value;
+                value = HttpContext.Current.Request.Cookies[key].Value;
                 return true;
             }
             catch (Exception e)

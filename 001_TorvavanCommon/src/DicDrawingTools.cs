@@ -392,10 +392,10 @@ namespace Torvavan.Common
                         }
                     }
                     //画首末尾线段
-                    dc.DrawRectangle(drawColor, new Pen(drawColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scale, cloaseDrawPrice), new Point(startX + perPointWidth * (1 - 2 * scale), openDrawPrice)));
+                    dc.DrawRectangle(drawColor, new Pen(drawColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scale, cloaseDrawPrice), new Point(startX + perPointWidth * (1 - scale), openDrawPrice)));
                     if (isDay2Color == true)
                     {
-                        dc.DrawRectangle(lastColor, new Pen(lastColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scale, lastCloaseDrawPrice), new Point(startX + perPointWidth * (1 - 2 * scale), openDrawPrice)));
+                        dc.DrawRectangle(lastColor, new Pen(lastColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scale, lastCloaseDrawPrice), new Point(startX + perPointWidth * (1 - scale), openDrawPrice)));
                     }
                     // These must run after both rectangles are drawn. Each block starts where the
                     // last one ended, so openDrawPrice becomes this close's y, and the old
@@ -433,10 +433,10 @@ namespace Torvavan.Common
                     //初始化价格
                     double startX = (candleLine[i].XSerial - xser0) * perPointWidth + perPointWidth / 2;
                     if (startX < 0) continue;
-                    // The first point only sets the start, so n points give n - 1 segments and a
-                    // single point draws nothing. X is the slot centre: (serial - xser0) × width +
-                    // width / 2.
-                    if (i == 0)
+                    // The first point drawn (the first one, or the first after those left of xser0)
+                    // only sets the start, so n points give n - 1 segments and a single point draws
+                    // nothing. X is the slot centre: (serial - xser0) × width + width / 2.
+                    if (i == 0 || candleLine[i - 1].XSerial < xser0)
                     {
                         lastPoint = new Point(startX, Math.Abs(candleLine[i].Price - maxPrice_TopDrawing) * perPriceHeight);
                     }
@@ -638,9 +638,9 @@ namespace Torvavan.Common
                 CandlePoint point = candleLine.ToList().Find(n => n.High == maxvalue);
                 int dis = 100;
                 int defaultdis = 5;
-                // X uses the absolute serial distance, so a point before xser0 is mirrored to the
-                // right instead of placed at a negative x.
-                Point startpoint = new Point(Math.Abs(point.XSerial - xser0) * perPointWidth + perPointWidth / 2, Math.Abs(point.High - maxPrice_IndDrawing) * perPriceHeight);
+                // X is the slot centre from xser0, so a point before xser0 gets a negative x and
+                // lies off the canvas's left edge.
+                Point startpoint = new Point((point.XSerial - xser0) * perPointWidth + perPointWidth / 2, Math.Abs(point.High - maxPrice_IndDrawing) * perPriceHeight);
 
                 // A label about 100 px long to the right would pass the last point's x, so the
                 // arrow points left instead. The left-edge check runs after this one, so near both
@@ -663,7 +663,7 @@ namespace Torvavan.Common
 
                 CandlePoint point1 = candleLine.ToList().Find(n => n.Low == minvalue);
 
-                Point startpoint1 = new Point(Math.Abs(point1.XSerial - xser0) * perPointWidth + perPointWidth / 2, Math.Abs(point1.Low - maxPrice_IndDrawing) * perPriceHeight);
+                Point startpoint1 = new Point((point1.XSerial - xser0) * perPointWidth + perPointWidth / 2, Math.Abs(point1.Low - maxPrice_IndDrawing) * perPriceHeight);
 
 
                 if (startpoint1.X + dis > (Math.Abs(candleLine[candleLine.Count - 1].XSerial - xser0) * perPointWidth))

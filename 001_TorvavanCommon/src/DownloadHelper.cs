@@ -14,18 +14,19 @@ namespace Torvavan.Common
         {
             try
             {
-                // Creates the target folder first so FileStream can create the file.
+                // Creates the target folder first so FileStream can create the file. A bare file
+                // name has no folder part and goes to the current folder.
                 string dir = Path.GetDirectoryName(path);
-                if (!Directory.Exists(dir))
+                if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                 {
                     Directory.CreateDirectory(dir);
                 }
                 HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
                 //发送请求并获取相应回应数据
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-                Stream responseStream = response.GetResponseStream();
+                using HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                using Stream responseStream = response.GetResponseStream();
                 //创建本地文件写入流
-                Stream stream = new FileStream(path, FileMode.Create);
+                using Stream stream = new FileStream(path, FileMode.Create);
                 // Copies in 1 KB chunks until Read returns 0 at end of stream.
                 byte[] bArr = new byte[1024];
                 int size = responseStream.Read(bArr, 0, (int)bArr.Length);
@@ -34,8 +35,8 @@ namespace Torvavan.Common
                     stream.Write(bArr, 0, size);
                     size = responseStream.Read(bArr, 0, (int)bArr.Length);
                 }
-                // Streams and the response are closed only on success; after an exception they are
-                // left to finalization and the partial file remains.
+                // The using declarations also close the streams and the response after an
+                // exception; the partial file then remains.
                 stream.Close();
                 responseStream.Close();
                 return true;

@@ -23,6 +23,7 @@ namespace Torvavan.Tests
             Assert.Equal(new[] { 4d, 4d, 5d }, BasicFunction.MAX(3, data, 0, 5));
             Assert.Equal(new[] { 8d, 6d, 10d }, BasicFunction.SUM(3, data, 0, 5));
             Assert.Empty(BasicFunction.MAX(6, data, 0, 5));
+            Assert.Equal(new[] { 0d, 0d }, BasicFunction.STD(3, new[] { 1.3, 1.3, 1.3, 1.3 }, 0, 4));
         }
 
         [Fact]
@@ -35,6 +36,7 @@ namespace Torvavan.Tests
             Assert.Null(ConfigHelper.GetAppsettingValue("NoSuchKey", ';'));
             Assert.False(ConfigHelper.TryGetAppsettingValue("NoSuchKey", out _));
             Assert.Null(ConfigHelper.GetValues(new[] { "a:1", "a:2" }, ':'));
+            Assert.Equal("http://my-host/sign-up", ConfigHelper.GetValues(new[] { "RG-http://my-host/sign-up" }, '-')["RG"]);
         }
 
         [Fact]
