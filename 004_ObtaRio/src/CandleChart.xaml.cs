@@ -179,9 +179,9 @@ namespace ObtaRio
 
             try
             {
-                if (e.NewValue != null)
+                if (e.NewValue != null || e.OldValue != null)
                 {
-                    // Handlers are swapped only when the new source is non-null.
+                    // Handlers move from the old source to the new one; either may be null.
                     CandleLine source = (CandleLine)e.NewValue,
                      oldsource = (CandleLine)e.OldValue;
                     INotifyCollectionChanged newValue = source;
@@ -807,11 +807,11 @@ namespace ObtaRio
                 else
                 {
                     // Flat nonzero series. Price 100 with 6 rows gives a span of 20, a row step of
-                    // 100 / 6 and a top of 120. This path returns before decimals is updated.
+                    // 20 / 6 and a top of 120. This path returns before decimals is updated.
                     if (MaxPrice_top == MinPrice_top && MaxPrice_top != 0)
                     {
                         MaxDif_top = MaxPrice_top * 0.2;
-                        RowsValue_top = MaxPrice_top / Rows_top;
+                        RowsValue_top = MaxDif_top / Rows_top;
                         MaxPrice_topDrawing = MaxDif_top + MaxPrice_top;
                         return;
                     }
@@ -1041,7 +1041,7 @@ namespace ObtaRio
         {
             try
             {
-                winpop.Close();
+                winpop.Hide();
             }
             catch (Exception ex)
             { Logger.Error(MethodBase.GetCurrentMethod().Name, ex); }
@@ -1416,7 +1416,7 @@ namespace ObtaRio
                             if (MinuteTrend == "分时")
                             {
                                 // In minute-trend mode Up and Down change the number of days shown
-                                // instead of zooming. The count stays within 0..MaxDays.
+                                // instead of zooming. The count stays within 0..MaxDays - 1.
                                 if (SelectMultiDays > 0 && SelectMultiDays < MaxDays)
                                     SelectMultiDays--;
                             }
@@ -1455,7 +1455,7 @@ namespace ObtaRio
                         {
                             if (MinuteTrend == "分时")
                             {
-                                if (SelectMultiDays >= 0 && SelectMultiDays < MaxDays)
+                                if (SelectMultiDays >= 0 && SelectMultiDays < MaxDays - 1)
                                 {
                                     SelectMultiDays++;
                                 }
@@ -1624,10 +1624,12 @@ namespace ObtaRio
             try
             {
                 FocusCanvas.RemoveVisual("4AreaCountRect");
-                winAreaCount.leftbtn_DIV.Click -= Leftbtn_DIV_Click;
-                winAreaCount.leftbtn_Add.Click -= Leftbtn_Add_Click;
-                winAreaCount.rightbtn_DIV.Click -= Rightbtn_DIV_Click;
-                winAreaCount.rightbtn_Add.Click -= Rightbtn_Add_Click;
+                // The window that unloads is the sender; the field may already hold a newer one.
+                WinAreaCount win = (WinAreaCount)sender;
+                win.leftbtn_DIV.Click -= Leftbtn_DIV_Click;
+                win.leftbtn_Add.Click -= Leftbtn_Add_Click;
+                win.rightbtn_DIV.Click -= Rightbtn_DIV_Click;
+                win.rightbtn_Add.Click -= Rightbtn_Add_Click;
             }
             catch (Exception ex)
             { Logger.Error(MethodBase.GetCurrentMethod().Name, ex); }

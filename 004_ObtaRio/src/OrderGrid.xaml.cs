@@ -58,7 +58,8 @@ namespace ObtaRio
             try
             {
                 // The view model raises this from its timer. Each raise refreshes both orders and
-                // account.
+                // account. Removing first keeps one subscription however often the grid loads.
+                ViewModelLocator.Instance.UserCenterVM.OnTimeOutByCurrentDay -= QueryData;
                 ViewModelLocator.Instance.UserCenterVM.OnTimeOutByCurrentDay += QueryData;
                 QueryData();
             }

@@ -127,7 +127,7 @@ namespace ObtaRio
                 }
                 else if (moneyInt > MAXMONEY)
                 {
-                    moneyInt = Convert.ToInt32(MAXMONEY);
+                    moneyInt = Convert.ToInt32(Math.Floor(MAXMONEY));
                     SetTxtMoney(moneyInt);
                 }
                 // Writes the rounded amount back so the text box shows the multiple of the step
@@ -175,7 +175,7 @@ namespace ObtaRio
                 money = money + STEPVALUE;
                 if (money > MAXMONEY)
                 {
-                    money = Convert.ToInt32(MAXMONEY);
+                    money = Convert.ToInt32(Math.Floor(MAXMONEY));
                 }
                 SetTxtMoney(money);
             }

@@ -80,9 +80,9 @@ namespace ObtaRio
         {
             try
             {
-                // DragMove needs a mouse button held down. Anything it throws is logged rather
+                // DragMove needs the left button held down. Anything it throws is logged rather
                 // than shown to the user.
-                if (e.ButtonState == MouseButtonState.Pressed)
+                if (e.LeftButton == MouseButtonState.Pressed)
                 {
                     this.DragMove();
                 }

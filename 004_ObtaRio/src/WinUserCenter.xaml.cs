@@ -17,9 +17,12 @@ namespace ObtaRio
         public WinUserCenter()
         {
             InitializeComponent();
-            // The main window's Closing event holds a reference to every instance created here,
-            // and each one is closed as soon as the main window starts closing.
+            // The main window's Closing event holds a reference to every open instance, and each
+            // one is closed as soon as the main window starts closing. An instance removes its
+            // handler when it closes, so a closed one is not kept.
             Application.Current.MainWindow.Closing +=new CancelEventHandler(MainWindow_Closing);
+            Window mainWindow = Application.Current.MainWindow;
+            this.Closed += (s, e) => mainWindow.Closing -= MainWindow_Closing;
         }
         void MainWindow_Closing(object sender, CancelEventArgs e)
         {
@@ -82,7 +85,9 @@ namespace ObtaRio
                 // Width becomes 70% of the work area, e.g. 1920 gives 1344; Height keeps its XAML
                 // value, capped by MaxHeight.
                 this.Width = global::Torvavan.Common.WindowHelper.GetWorkSpace().Width * 0.7;
-                frame.Navigate(new System.Uri("UserUC/PgUserCenter/PgUserInfo.xaml", System.UriKind.Relative));
+                // The user info page is the default; a page FunInClicked already asked for stays.
+                if (frame.Source == null)
+                    frame.Navigate(new System.Uri("UserUC/PgUserCenter/PgUserInfo.xaml", System.UriKind.Relative));
             }
             catch(Exception ex)
             {
@@ -120,9 +125,9 @@ namespace ObtaRio
         {
             try
             {
-                // The stored window is reused only while it is the active window; otherwise a new
-                // one is created and shown.
-                if (win == null || !win.IsActive)
+                // The stored window is reused while it is open; once closed, a new one is created
+                // and shown.
+                if (win == null || !win.IsVisible)
                 {
                     win = null;
                     win = new WinUserCenter();

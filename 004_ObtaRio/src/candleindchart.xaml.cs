@@ -689,7 +689,7 @@ namespace ObtaRio
                                             DicDrawingTools.DrawPolyLine(IndDrawingData[j], dc, PerPointWidth, PerPriceHeight, MaxDrawingPrice_ind, lineColor[j], StartXser);
                                             break;
                                         case LineType.VerTicalLine:
-                                            DicDrawingTools.DrawVerTicalLine(IndDrawingData[j], dc, PerPointWidth, PerPriceHeight, maxPrice_ind, zeroHeight, StartXser);
+                                            DicDrawingTools.DrawVerTicalLine(IndDrawingData[j], dc, PerPointWidth, PerPriceHeight, MaxDrawingPrice_ind, zeroHeight, StartXser);
                                             break;
                                         default:
                                             DicDrawingTools.DrawPolyLine(IndDrawingData[j], dc, PerPointWidth, PerPriceHeight, MaxDrawingPrice_ind, lineColor[j], StartXser);

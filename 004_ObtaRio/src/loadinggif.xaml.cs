@@ -18,6 +18,10 @@ namespace ObtaRio
     public partial class LoadingGif : UserControl
     {
         bool isWhile = false;
+        /// <summary>
+        /// Counts the loops started; a loop runs on only while it is the latest one.
+        /// </summary>
+        int loopNumber = 0;
 
         public LoadingGif()
         {
@@ -35,12 +39,13 @@ namespace ObtaRio
                     this.Visibility = System.Windows.Visibility.Visible;
                 }));
                 // Set before the thread starts so the loop's first check already sees true; Stop
-                // clears it to end the loop.
+                // clears it to end the loop, and a later Start ends it by taking a new number.
                 isWhile = true;
+                int number = ++loopNumber;
 
                 new System.Threading.Thread(() =>
                 {
-                    while (isWhile)
+                    while (isWhile && number == loopNumber)
                     {
                         // The worker thread cannot touch SpinnerRotate directly, so each step is
                         // queued to the UI dispatcher.
@@ -53,7 +58,7 @@ namespace ObtaRio
                         }));
                         System.Threading.Thread.Sleep(100);
                     }
-                }).Start();
+                }) { IsBackground = true }.Start();
 
             }
             catch (Exception ex)

@@ -21,9 +21,9 @@ namespace ObtaRio.ChartUC
         /// <param name="e"></param>
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // DragMove throws unless the left button is down, so this runs only while a button is
-            // pressed.
-            if (e.ButtonState == MouseButtonState.Pressed)
+            // DragMove throws unless the left button is down, so this runs only while that button
+            // is pressed.
+            if (e.LeftButton == MouseButtonState.Pressed)
             {
                 this.DragMove();
             }

@@ -112,9 +112,11 @@ namespace ObtaRio.UserUC.PgUserCenter
                 Task.Factory.StartNew(() =>
                     {
                         uvm.QueryUserInfo();
-                        // The success message is shown after QueryUserInfo returns, whatever that
-                        // call did.
-                        WinException.ShowMessage("信息刷新成功。", "温馨提示", MessageBoxButton.OK, Application.Current.MainWindow);
+                        // The success message is shown on the UI thread after QueryUserInfo
+                        // returns, whatever that call did.
+                        this.Dispatcher.Invoke(new Action(() => {
+                            WinException.ShowMessage("信息刷新成功。", "温馨提示", MessageBoxButton.OK, Application.Current.MainWindow);
+                        }));
                     });
             }
             catch (Exception ex)
