@@ -17,13 +17,6 @@ namespace Torvavan.Tests
     {
         static ServiceRulesTests() { TestSupport.BuildFirstClient(); }
 
-        private static DataCenter NewDataCenter()
-        {
-            var dc = new DataCenter(new InstantQuotesService());
-            dc.Init();
-            return dc;
-        }
-
         private static SocketResult Tick(DateTime time, double price)
         {
             return new SocketResult { SymbolName = "TESTSYM", CurrentPrice = price, CurrentTime = time, Volume = 1 };
@@ -44,7 +37,7 @@ namespace Torvavan.Tests
         public void TradeTimeCache_SameDayWindowIsTodayAndOpenOnWeekdays()
         {
             var today = DateTime.Today;
-            var tt = NewDataCenter().GetData<TradeTime>(DataType.TradeTime, "USOIL");   // 09:30:00_16:00:00
+            var tt = TestSupport.NewDataCenter().GetData<TradeTime>(DataType.TradeTime, "USOIL");   // 09:30:00_16:00:00
             Assert.Equal(today.AddHours(9.5), tt.StartTime);
             Assert.Equal(today.AddHours(16), tt.EndTime);
             Assert.Equal(today.DayOfWeek != DayOfWeek.Saturday && today.DayOfWeek != DayOfWeek.Sunday, tt.IsAllowToQuery);
@@ -67,7 +60,7 @@ namespace Torvavan.Tests
         [Fact]
         public void CacheContent_SendsInstantToEveryCacheAndResetClearsThem()
         {
-            var dc = NewDataCenter();
+            var dc = TestSupport.NewDataCenter();
             var events = new List<DataChangedEventArgs>();
             dc.DataChanged += (s, e) => events.Add(e);
             dc.SetData(DataType.MinuteTrend, "TESTSYM", new CandleLine());
@@ -88,7 +81,7 @@ namespace Torvavan.Tests
         [Fact]
         public void CandleDataCache_TickUpdatesLastBarInItsPeriodAndAppendsInTheNext()
         {
-            var dc = NewDataCenter();
+            var dc = TestSupport.NewDataCenter();
             var t0 = new DateTime(2026, 12, 14, 10, 0, 0);
             dc.SetData(DataType.Candle, "TESTSYM_60S", new CandleLine { new CandlePoint { Open = 100, High = 100, Low = 100, Close = 100, Time = t0 } });
 
@@ -122,7 +115,7 @@ namespace Torvavan.Tests
         [Fact]
         public void TrendCaches_ATickOnAOnePointLineAddsAPointAndTheEventCarriesTheNewLine()
         {
-            var dc = NewDataCenter();
+            var dc = TestSupport.NewDataCenter();
             var t0 = new DateTime(2026, 12, 14, 10, 0, 0);
             dc.SetData(DataType.MinuteTrend, "TESTSYM", new CandleLine { new CandlePoint { Open = 100, High = 100, Low = 100, Close = 100, Average = 100, Time = t0 } });
             dc.SetData(DataType.MultiMinuteTrend, "TESTSYM_2", new CandleLine { new CandlePoint { Open = 100, High = 100, Low = 100, Close = 100, Average = 100, Time = t0 } });

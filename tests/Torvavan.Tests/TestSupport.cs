@@ -23,6 +23,14 @@ namespace Torvavan.Tests
             }
         }
 
+        /// <summary>A data center whose caches are ready and that the quote feed does not reach.</summary>
+        internal static Torvavan.Service.DataCenter NewDataCenter()
+        {
+            var dc = new Torvavan.Service.DataCenter(new Torvavan.Service.InstantQuotesService());
+            dc.Init();
+            return dc;
+        }
+
         internal static bool WaitFor(Func<bool> done, int seconds = 20)
         {
             var end = DateTime.Now.AddSeconds(seconds);

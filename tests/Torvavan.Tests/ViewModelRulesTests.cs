@@ -19,13 +19,6 @@ namespace Torvavan.Tests
     {
         static ViewModelRulesTests() { TestSupport.BuildFirstClient(); }
 
-        private static DataCenter NewDataCenter()
-        {
-            var dc = new DataCenter(new InstantQuotesService());
-            dc.Init();
-            return dc;
-        }
-
         /// <summary>A symbol service that gives the start one fixed answer.</summary>
         private class SymbolAnswer : ISymbolService
         {
@@ -45,7 +38,7 @@ namespace Torvavan.Tests
             var empty = new ServiceResult<List<symbols>> { Code = 1, Data = new List<symbols>() };
             foreach (var answer in new[] { refused, empty })
             {
-                var startUp = new StartUpViewModel(NewDataCenter(), new SymbolAnswer(answer));
+                var startUp = new StartUpViewModel(TestSupport.NewDataCenter(), new SymbolAnswer(answer));
                 Assert.False(startUp.Init());
                 Assert.Equal("加载商品数据异常，请检查并稍后重启", startUp.Tips);
             }
@@ -54,7 +47,7 @@ namespace Torvavan.Tests
         [Fact]
         public void CandleViewModel_DayZeroGoesBackToTodaysTrend()
         {
-            var vm = new CandleViewModel(NewDataCenter(), new HistoryDataServices());
+            var vm = new CandleViewModel(TestSupport.NewDataCenter(), new HistoryDataServices());
             vm.SelectedSymbolItem = new symbols { symbolName = "XAUUSD" };
             vm.MinuteTrendCom.Execute(null);
             var today = vm.CandleSource;
