@@ -1,5 +1,5 @@
 -- Stands in for the trading back end's database: tables and views named and columned like the
--- client's models (005_Torvavan), with seed data. Loading it again resets everything.
+-- client's models (Torvavan), with seed data. Loading it again resets everything.
 SET NAMES utf8mb4;
 DROP VIEW IF EXISTS view_orderlist, view_capital_flow, view_mycustomer, view_artical;
 DROP TABLE IF EXISTS binary_orders, capital_flow, risk_group_inc, symbols, capitalaccount, accounts, artical, user_type, `user`;

@@ -1,5 +1,5 @@
 // Stands in for the trading back end's service contracts: the server side of the client's
-// 002_TorvavanService/src/*Ref contracts (same names, namespaces, actions and parameter names),
+// Torvavan.Service/*Ref contracts (same names, namespaces, actions and parameter names),
 // synchronous operations only.
 using System;
 using System.Runtime.Serialization;
