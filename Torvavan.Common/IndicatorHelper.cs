@@ -23,10 +23,10 @@ namespace Torvavan.Common
         /// </summary>
         /// <param name="ind"></param>
         /// <param name="source"></param>
-        /// <param name="flag">true for the one-day minute trend, which is drawn from Close alone: its
+        /// <param name="closeOnly">true for the one-day minute trend, which is drawn from Close alone: its
         /// indicators then read Close for Open, High and Low as well</param>
         /// <returns></returns>
-        public static ObservableCollection<CandleLine> ComputeInd(IndicatorModel ind, CandleLine source, bool flag)
+        public static ObservableCollection<CandleLine> ComputeInd(IndicatorModel ind, CandleLine source, bool closeOnly)
         {
             ObservableCollection<CandleLine> result = new ObservableCollection<CandleLine>();
             try
@@ -35,9 +35,9 @@ namespace Torvavan.Common
                 double[] close = points.Select(n => n.Close).ToArray();
                 IndicatorDatas data = new IndicatorDatas
                 {
-                    Open = flag ? close : points.Select(n => n.Open).ToArray(),
-                    High = flag ? close : points.Select(n => n.High).ToArray(),
-                    Low = flag ? close : points.Select(n => n.Low).ToArray(),
+                    Open = closeOnly ? close : points.Select(n => n.Open).ToArray(),
+                    High = closeOnly ? close : points.Select(n => n.High).ToArray(),
+                    Low = closeOnly ? close : points.Select(n => n.Low).ToArray(),
                     Close = close,
                     Volume = points.Select(n => n.Volume).ToArray()
                 };
