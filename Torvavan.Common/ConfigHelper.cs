@@ -17,8 +17,7 @@ namespace Torvavan.Common
         {
             try
             {
-                var str = ConfigurationManager.AppSettings[key].Trim().Split(separator);
-                return str;
+                return ConfigurationManager.AppSettings[key].Trim().Split(separator);
             }
             catch (Exception e)
             {
@@ -32,8 +31,7 @@ namespace Torvavan.Common
         {
             try
             {
-                var str = ConfigurationManager.AppSettings[key].Trim();
-                return str;
+                return ConfigurationManager.AppSettings[key].Trim();
             }
             catch (Exception e)
             {

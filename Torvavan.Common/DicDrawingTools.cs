@@ -190,9 +190,8 @@ namespace Torvavan.Common
                 if (s == null) s = string.Empty;
                 // This uses the default font family and the zh-CN culture, with the caller's size,
                 // weight and brush.
-                FormattedText formattedText = new FormattedText(s, new CultureInfo("zh-CN"),
+                return new FormattedText(s, new CultureInfo("zh-CN"),
                     FlowDirection.LeftToRight, new Typeface(new FontFamily(), FontStyles.Normal, fontWeight, FontStretches.Normal), fontSize, foreground);
-                return formattedText;
             }
             catch (Exception ex)
             {

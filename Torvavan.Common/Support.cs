@@ -28,8 +28,7 @@ namespace Torvavan.Common
                 // The epoch is shifted to local time, so the result is a local time rather than
                 // UTC; the same shift is used by ConvertToUnixTime so the two round-trip.
                 DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)); // 当地时区
-                DateTime Time = startTime.AddSeconds(d);
-                return Time;
+                return startTime.AddSeconds(d);
             }
             catch (Exception e)
             {
@@ -49,8 +48,7 @@ namespace Torvavan.Common
             try
             {
                 DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)); // 当地时区
-                DateTime Time = startTime.AddSeconds(d);
-                return Time;
+                return startTime.AddSeconds(d);
             }
             catch (Exception e)
             {
