@@ -29,11 +29,11 @@ namespace Torvavan.Common
                 using Stream stream = new FileStream(path, FileMode.Create);
                 // Copies in 1 KB chunks until Read returns 0 at end of stream.
                 byte[] bArr = new byte[1024];
-                int size = responseStream.Read(bArr, 0, (int)bArr.Length);
+                int size = responseStream.Read(bArr, 0, bArr.Length);
                 while (size > 0)
                 {
                     stream.Write(bArr, 0, size);
-                    size = responseStream.Read(bArr, 0, (int)bArr.Length);
+                    size = responseStream.Read(bArr, 0, bArr.Length);
                 }
                 // The using declarations also close the streams and the response after an
                 // exception; the partial file then remains.
