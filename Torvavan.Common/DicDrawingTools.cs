@@ -704,10 +704,10 @@ namespace Torvavan.Common
                 figure.Segments.Add(new LineSegment(new Point(point.X + derection * defaultdis, point.Y + derection * defaultdis), false));
                 figure.Segments.Add(new LineSegment(new Point(point.X + derection * defaultdis, point.Y - derection * defaultdis), false));
                 pathGeo.Figures.Add(figure);
-                dc.DrawGeometry(Foreground, new Pen(Foreground, 1), pathGeo);
+                dc.DrawGeometry(Foreground, new Pen(Foreground, ThicknessDefault), pathGeo);
                 // The leader line runs from the triangle base to 5 * defaultdis out. With
                 // defaultdis 5, that is x + 5 to x + 25.
-                dc.DrawLine(new Pen(Foreground, 1), new Point(point.X + derection * defaultdis, point.Y), new Point(point.X + 5 * derection * defaultdis, point.Y));
+                dc.DrawLine(new Pen(Foreground, ThicknessDefault), new Point(point.X + derection * defaultdis, point.Y), new Point(point.X + 5 * derection * defaultdis, point.Y));
                 string stringvalue;
                 // Prices above 50 get 2 decimals and all others get 5, so 12.3 shows as
                 // "12.30000".
