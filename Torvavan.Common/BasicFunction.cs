@@ -28,7 +28,7 @@ namespace Torvavan.Common
             // Example: cycle 3, data 10, 20 gives (40 + 20)/4 = 15.
             int M = cycle + 1;
 
-            int lastPos = cycle - 1;
+            int lastWeight = cycle - 1;
 
             int p = 0;
             int i = 0;
@@ -38,7 +38,7 @@ namespace Torvavan.Common
             i++;
             for (; i < data.Count(); i++)
             {
-                val = (2* data[i] + lastPos *val) / M;
+                val = (2* data[i] + lastWeight *val) / M;
                 result[p] = val;
                 p++;
             }
@@ -63,7 +63,7 @@ namespace Torvavan.Common
 
             // Weighted smoothing: val = m/cycle * x + (cycle-m)/cycle * prev. Example: cycle 3, m
             // 1, data 9, 12 gives 3 + 6 = 9... i.e. 12/3 + 9*2/3 = 10.
-            double mSacle = mParam * 1.0 / cycle;
+            double mScale = mParam * 1.0 / cycle;
 
             double lastScale = (cycle - mParam) * 1.0 / cycle;
 
@@ -75,7 +75,7 @@ namespace Torvavan.Common
             i++;
             for (; i < data.Count(); i++)
             {
-                val = mSacle * data[i] + lastScale * val;
+                val = mScale * data[i] + lastScale * val;
                 result[p] = val;
                 p++;
             }
@@ -201,7 +201,7 @@ namespace Torvavan.Common
 
             int i = offset;
 
-            double scale;
+            double avg;
             double sum = 0;
 
 
@@ -213,16 +213,16 @@ namespace Torvavan.Common
                 sum += data[i];
             }
 
-            scale = sum / cycle;
+            avg = sum / cycle;
 
-            result[p] = scale;
+            result[p] = avg;
             p++;
 
             for (int k = count + offset; i < k; i++)
             {
                 sum = sum - data[i - cycle] + data[i];
-                scale = sum / cycle;
-                result[p] = scale;
+                avg = sum / cycle;
+                result[p] = avg;
                 p++;
             }
 
