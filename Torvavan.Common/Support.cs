@@ -388,16 +388,16 @@ namespace Torvavan.Common
         /// <returns></returns>
         public static string ConvertPosition(int position)
         {
-            string call = null;
+            string direction = null;
             try
             {
                 switch (position)
                 {
                     case 1:
-                        call = "call";
+                        direction = "call";
                         break;
                     case -1:
-                        call = "put";
+                        direction = "put";
                         break;
                 }
             }
@@ -406,7 +406,7 @@ namespace Torvavan.Common
                 Logger.Error(MethodBase.GetCurrentMethod().Name, e);
             }
 
-            return call;
+            return direction;
         }
 
         /// <summary>
@@ -415,25 +415,25 @@ namespace Torvavan.Common
         /// <returns></returns>
         public static string ConvertOrderStatus(int OrderStatus)
         {
-            string OrderStatu = null;
+            string status = null;
             try
             {
                 switch (OrderStatus)
                 {
                     case 1:
-                        OrderStatu = "won";
+                        status = "won";
                         break;
 
                     case 0:
-                        OrderStatu = "tie";
+                        status = "tie";
                         break;
 
                     case -1:
-                        OrderStatu = "lost";
+                        status = "lost";
                         break;
 
                     case 2:
-                        OrderStatu = "open";
+                        status = "open";
                         break;
                 }
             }
@@ -442,7 +442,7 @@ namespace Torvavan.Common
                 Logger.Error(MethodBase.GetCurrentMethod().Name, e);
             }
 
-            return OrderStatu;
+            return status;
         }
 
         public static string ConvertSymbolType(string SymbolType)
