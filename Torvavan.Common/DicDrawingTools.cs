@@ -326,7 +326,7 @@ namespace Torvavan.Common
                 Brush lastColor = Brushes.Red;
                 Brush drawColor = Brushes.Red;
 
-                bool isDay2Color = false;
+                bool isTwoColor = false;
                 double lastCloaseDrawPrice = 0d;
                 double scale = scaleParm;
                 double openDrawPrice = 0;
@@ -347,7 +347,7 @@ namespace Torvavan.Common
                     if (candleLine[i].Open < candleLine[i].Close)
                     {
                         drawColor = endColor;
-                        isDay2Color = false;
+                        isTwoColor = false;
                         // On the first bar there is no earlier level, so only the plain up colour
                         // applies. Here lastCloaseDrawPrice is the y of the level before the
                         // previous close, and openDrawPrice is the y of the previous close. These
@@ -366,7 +366,7 @@ namespace Torvavan.Common
                             }
                             else
                             {
-                                isDay2Color = true;
+                                isTwoColor = true;
                             }
                         }
                     }
@@ -374,7 +374,7 @@ namespace Torvavan.Common
                     else
                     {
                         drawColor = startColor;
-                        isDay2Color = false;
+                        isTwoColor = false;
                         // This mirrors the up branch. It is taken when the previous segment rose,
                         // and a close that has not gone back below the earlier level keeps the
                         // previous colour.
@@ -386,13 +386,13 @@ namespace Torvavan.Common
                             }
                             else
                             {
-                                isDay2Color = true;
+                                isTwoColor = true;
                             }
                         }
                     }
                     //画首末尾线段
                     dc.DrawRectangle(drawColor, new Pen(drawColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scale, cloaseDrawPrice), new Point(startX + perPointWidth * (1 - scale), openDrawPrice)));
-                    if (isDay2Color == true)
+                    if (isTwoColor == true)
                     {
                         dc.DrawRectangle(lastColor, new Pen(lastColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scale, lastCloaseDrawPrice), new Point(startX + perPointWidth * (1 - scale), openDrawPrice)));
                     }
