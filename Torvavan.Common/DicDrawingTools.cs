@@ -511,7 +511,7 @@ namespace Torvavan.Common
                     double startX = (candleLine[i].XSerial - xser0) * perPointWidth;
                     // Bar height comes from Volume, not price, on the indicator scale. Colour
                     // still follows Open against Close, with up bars drawn hollow.
-                    double openPrice = Math.Abs(candleLine[i].Volume - maxPrice_IndDrawing) * perPriceHeight;
+                    double volumeY = Math.Abs(candleLine[i].Volume - maxPrice_IndDrawing) * perPriceHeight;
                     if (candleLine[i].Open < candleLine[i].Close)
                     {
                         drawColor = Red;
@@ -523,7 +523,7 @@ namespace Torvavan.Common
                         fillColor = lightWhite;
                     }
                     //画矩形
-                    dc.DrawRectangle(fillColor, new Pen(drawColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scaleParm, openPrice), new Size(perPointWidth * (1 - 2 * scaleParm), Math.Abs(openPrice - zeroHeight))));
+                    dc.DrawRectangle(fillColor, new Pen(drawColor, ThicknessDefault), new Rect(new Point(startX + perPointWidth * scaleParm, volumeY), new Size(perPointWidth * (1 - 2 * scaleParm), Math.Abs(volumeY - zeroHeight))));
                 }
             }
             catch (Exception ex)
