@@ -58,7 +58,7 @@ namespace Torvavan.Service.Cache
             try
             {
                 bool success;
-                var data = GetMinultiData(key, out success);
+                var data = GetMultiMinuteData(key, out success);
                 if (success)
                 {
                     if (data.Key != null && data.Value != null)
@@ -213,7 +213,7 @@ namespace Torvavan.Service.Cache
             }
         }
 
-        private KeyValuePair<string, CandleLine> GetMinultiData(string key, out bool Success)
+        private KeyValuePair<string, CandleLine> GetMultiMinuteData(string key, out bool Success)
         {
             try
             {
