@@ -242,7 +242,7 @@ namespace Torvavan.Service.Cache
                     }
                     var lastbar = pcandle[count - 1];
                     // The prior point's average; a line of one point uses its own.
-                    var lastBarClose = pcandle[Math.Max(count - 2, 0)].Average;
+                    var prevBarAverage = pcandle[Math.Max(count - 2, 0)].Average;
                     // Truncates the last point's time to the minute so the 60-second test measures
                     // from the start of its minute; e.g. 10:15:42 becomes 10:15:00 and a tick at
                     // 10:15:59 still belongs to it.
@@ -255,7 +255,7 @@ namespace Torvavan.Service.Cache
                         lastbar.Time = instant.CurrentTime;
                         // Average is computed before Close is overwritten, so it blends the new
                         // price, the previous close of this point and the prior point's average.
-                        lastbar.Average = (instant.CurrentPrice + lastbar.Close + lastBarClose) / 3;
+                        lastbar.Average = (instant.CurrentPrice + lastbar.Close + prevBarAverage) / 3;
                         lastbar.Close = instant.CurrentPrice;
 
                         pcandle[count - 1] = lastbar;
@@ -268,7 +268,7 @@ namespace Torvavan.Service.Cache
                             Low = instant.CurrentPrice,
                             Close = instant.CurrentPrice,
                             Open = instant.CurrentPrice,
-                            Average = (instant.CurrentPrice + lastbar.Close + lastBarClose) / 3,
+                            Average = (instant.CurrentPrice + lastbar.Close + prevBarAverage) / 3,
                             Time = instant.CurrentTime,
                             XSerial = lastbar.XSerial + 1
                         });

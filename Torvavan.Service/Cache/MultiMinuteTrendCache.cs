@@ -175,14 +175,14 @@ namespace Torvavan.Service.Cache
                     }
                     var lastbar = pcandle[count - 1];
                     // The prior point's average; a line of one point uses its own.
-                    var lastBarClose = pcandle[Math.Max(count - 2, 0)].Average;
+                    var prevBarAverage = pcandle[Math.Max(count - 2, 0)].Average;
                     lastbar.Time = new DateTime(lastbar.Time.Year, lastbar.Time.Month, lastbar.Time.Day, lastbar.Time.Hour, lastbar.Time.Minute, 0);
                     if ((instant.CurrentTime - lastbar.Time).TotalSeconds < 60)
                     {                                                           //同一周期
                         if (lastbar.High < instant.CurrentPrice) { lastbar.High = instant.CurrentPrice; }
                         if (lastbar.Low > instant.CurrentPrice) { lastbar.Low = instant.CurrentPrice; }
                         lastbar.Time = instant.CurrentTime;
-                        lastbar.Average = (instant.CurrentPrice + lastbar.Close + lastBarClose) / 3;
+                        lastbar.Average = (instant.CurrentPrice + lastbar.Close + prevBarAverage) / 3;
                         lastbar.Close = instant.CurrentPrice;
 
                         pcandle[count - 1] = lastbar;
@@ -195,7 +195,7 @@ namespace Torvavan.Service.Cache
                             Low = instant.CurrentPrice,
                             Close = instant.CurrentPrice,
                             Open = instant.CurrentPrice,
-                            Average = (instant.CurrentPrice + lastbar.Close + lastBarClose) / 3,
+                            Average = (instant.CurrentPrice + lastbar.Close + prevBarAverage) / 3,
                             Time = instant.CurrentTime,
                             XSerial = lastbar.XSerial + 1
                         });
