@@ -65,7 +65,7 @@ namespace Torvavan.Service
                 int length = response.Bars.Length;
                 int serialNumber = 0;
                 // Change values are measured against the previous close.
-                double change = (double)@GetLastClosePrice(stockName);
+                double change = (double)GetLastClosePrice(stockName);
 
                 //如果数据库没有获取到昨日收盘价 则使用第一根线作为基准
                 if (change == 0)
@@ -339,7 +339,7 @@ namespace Torvavan.Service
                 int serialNumber = 0;
 
                 // Same base as RequestHistory: previous close, else the first bar's open.
-                double change = (double)@GetLastClosePrice(stockName);
+                double change = (double)GetLastClosePrice(stockName);
 
                 if(change == 0)
                 {
