@@ -65,14 +65,14 @@ namespace Torvavan.Service
                 int length = response.Bars.Length;
                 int serialNumber = 0;
                 // Change values are measured against the previous close.
-                double change = (double)GetLastClosePrice(stockName);
+                double preClose = (double)GetLastClosePrice(stockName);
 
                 //如果数据库没有获取到昨日收盘价 则使用第一根线作为基准
-                if (change == 0)
+                if (preClose == 0)
                 {
                     // Without a stored previous close the first bar's open is the base; e.g. open
                     // 100 and close 101 gives change 1 and ratio 1.0.
-                    change = response.Bars[0].Open;
+                    preClose = response.Bars[0].Open;
                 }
 
 
@@ -128,8 +128,8 @@ namespace Torvavan.Service
                             Close = bar.Close,
                             High = bar.High,
                             Low = bar.Low,
-                            ChangeValue = bar.Close - change,
-                            ChangeRatio = (bar.Close - change) / change * 100,
+                            ChangeValue = bar.Close - preClose,
+                            ChangeRatio = (bar.Close - preClose) / preClose * 100,
                             Average = (bar.Open + bar.Close + bar.High + bar.Low) / 4,
                             Timestamp = bar.Date.ConvertToUnixTime(),
                             Time = bar.Date,
@@ -149,8 +149,8 @@ namespace Torvavan.Service
                             Close = response.Bars[i].Close,
                             High = response.Bars[i].High,
                             Low = response.Bars[i].Low,
-                            ChangeValue = response.Bars[i].Close - change,
-                            ChangeRatio = (response.Bars[i].Close - change) / change * 100,
+                            ChangeValue = response.Bars[i].Close - preClose,
+                            ChangeRatio = (response.Bars[i].Close - preClose) / preClose * 100,
                             Average = (response.Bars[i].Open + response.Bars[i].Close + response.Bars[i].High + response.Bars[i].Low) / 4,
                             Timestamp = response.Bars[i].Date.ConvertToUnixTime(),
                             Time = response.Bars[i].Date,
@@ -339,11 +339,11 @@ namespace Torvavan.Service
                 int serialNumber = 0;
 
                 // Same base as RequestHistory: previous close, else the first bar's open.
-                double change = (double)GetLastClosePrice(stockName);
+                double preClose = (double)GetLastClosePrice(stockName);
 
-                if(change == 0)
+                if(preClose == 0)
                 {
-                    change = response.Bars[0].Open;
+                    preClose = response.Bars[0].Open;
                 }
 
                 TradeTime tradetime = null;
@@ -386,8 +386,8 @@ namespace Torvavan.Service
                                 Close = bar.Close,
                                 High = bar.High,
                                 Low = bar.Low,
-                                ChangeValue = bar.Close - change,
-                                ChangeRatio = (bar.Close - change) / change * 100,
+                                ChangeValue = bar.Close - preClose,
+                                ChangeRatio = (bar.Close - preClose) / preClose * 100,
                                 Average = (bar.Open + bar.Close + bar.High + bar.Low) / 4,
                                 Timestamp = bar.Date.ConvertToUnixTime(),
                                 Time = bar.Date,
@@ -405,8 +405,8 @@ namespace Torvavan.Service
                             Close = response.Bars[i].Close,
                             High = response.Bars[i].High,
                             Low = response.Bars[i].Low,
-                            ChangeValue = response.Bars[i].Close-change,
-                            ChangeRatio = (response.Bars[i].Close  - change) / change * 100,
+                            ChangeValue = response.Bars[i].Close-preClose,
+                            ChangeRatio = (response.Bars[i].Close  - preClose) / preClose * 100,
                             Average = (response.Bars[i].Open + response.Bars[i].Close + response.Bars[i].High + response.Bars[i].Low) / 4,
                             Timestamp = response.Bars[i].Date.ConvertToUnixTime(),
                             Time = response.Bars[i].Date,
