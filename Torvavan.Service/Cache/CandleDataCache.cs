@@ -288,7 +288,7 @@ namespace Torvavan.Service.Cache
                 // Keys without a cycle part are answered with a null line and no remote call.
                 if (symbolInfo == null || symbolInfo.Length < 2)
                 {
-                    return new KeyValuePair<string, CandleLine>(key, (CandleLine)null);
+                    return new KeyValuePair<string, CandleLine>(key, null);
                 }
 
                 string symbolName = symbolInfo[0];
@@ -318,7 +318,7 @@ namespace Torvavan.Service.Cache
                 // queried.
                 if (historyResult == null || historyResult.Bars == null || historyResult.Bars.Length == 0)
                 {
-                    return new KeyValuePair<string, CandleLine>(key, (CandleLine)null);
+                    return new KeyValuePair<string, CandleLine>(key, null);
                 }
 
                 int pointCount = historyResult.Bars.Length;
@@ -429,7 +429,7 @@ namespace Torvavan.Service.Cache
                 Logger.Error(MethodBase.GetCurrentMethod().Name, ex);
             }
 
-            return new KeyValuePair<string, CandleLine>(key, (CandleLine)null);
+            return new KeyValuePair<string, CandleLine>(key, null);
         }
 
         /// <summary>
