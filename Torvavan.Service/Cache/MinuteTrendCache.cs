@@ -353,13 +353,12 @@ namespace Torvavan.Service.Cache
                     }
                     else
                     {
-                        TradeTime st = new TradeTime()
+                        dt = new TradeTime()
                         {
                             StockCode = key,
                             StartTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day - 1, 9, 30, 0),
                             EndTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 2, 0, 0)
                         };
-                        dt = st;
                     }
                 }
 
