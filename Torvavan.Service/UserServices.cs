@@ -74,8 +74,7 @@ namespace Torvavan.Service
             try
             {
                 // The third argument is always 0 from this method.
-                ServiceResult<user> res = ServiceResultParsing.Convert<user>(client.login(Username, psw, 0));
-                return res;
+                return ServiceResultParsing.Convert<user>(client.login(Username, psw, 0));
             }
             catch (Exception ex)
             {
@@ -105,8 +104,7 @@ namespace Torvavan.Service
         {
             try
             {
-                ServiceResult<List<string>> res = ServiceResultParsing.Convert<List<string>>(client.QueryOpenAccountInfo(userID));
-                return res;
+                return ServiceResultParsing.Convert<List<string>>(client.QueryOpenAccountInfo(userID));
             }
             catch (Exception ex)
             {
@@ -119,8 +117,7 @@ namespace Torvavan.Service
         {
             try
             {
-                ServiceResult<accounts> res = ServiceResultParsing.Convert<accounts>(client.queryUseryAccount(userId));
-                return res;
+                return ServiceResultParsing.Convert<accounts>(client.queryUseryAccount(userId));
             }
             catch (Exception ex)
             {
@@ -136,8 +133,7 @@ namespace Torvavan.Service
         {
             try
             {
-                ServiceResult<List<KeyValueEntity>> res = ServiceResultParsing.Convert<List<KeyValueEntity>>(client.queryUseryType());
-                return res;
+                return ServiceResultParsing.Convert<List<KeyValueEntity>>(client.queryUseryType());
             }
             catch (Exception ex)
             {
@@ -154,8 +150,7 @@ namespace Torvavan.Service
         {
             try
             {
-                ServiceResult<user> res = ServiceResultParsing.Convert<user>(client.modifyUserPwd(UserID, oldpassword, newpassword));
-                return res;
+                return ServiceResultParsing.Convert<user>(client.modifyUserPwd(UserID, oldpassword, newpassword));
             }
             catch (Exception ex)
             {
@@ -172,8 +167,7 @@ namespace Torvavan.Service
         {
             try
             {
-                ServiceResult<capitalaccount> res = ServiceResultParsing.Convert<capitalaccount>(client.queryUserBankinfo(userID));
-                return res;
+                return ServiceResultParsing.Convert<capitalaccount>(client.queryUserBankinfo(userID));
             }
             catch (Exception ex)
             {
@@ -207,8 +201,7 @@ namespace Torvavan.Service
         {
             try
             {
-                ServiceResult<PagingEntity<view_artical>> res = ServiceResultParsing.Convert<PagingEntity<view_artical>>(client.QueryArticals(userId, page, pageSize, where));
-                return res;
+                return ServiceResultParsing.Convert<PagingEntity<view_artical>>(client.QueryArticals(userId, page, pageSize, where));
             }
             catch (Exception ex)
             {
