@@ -57,14 +57,14 @@ namespace Torvavan.ViewModel
         public List<TradeMode> TradeModes { get; set; }
         public MainWindowViewModel()
         {
-            testData();
+            InitDemoUser();
             InitTradeModes();
         }
         /// <summary>
         /// Fills fixed demo user details: a local user with a balance of 10000 and the standard
         /// state.
         /// </summary>
-        private void testData()
+        private void InitDemoUser()
         {
             userinfo = new UserInfo();
             userinfo.UserName = "本地用户1";
