@@ -323,7 +323,7 @@ namespace Torvavan.ViewModel
             {
                 if (res != null && this.LocationBinaryOrderSource != null)
                 {
-                    string symbolName = ViewModelLocator.Instance.TryGetValueForQuotaion(res.SymbolName);
+                    string symbolName = ViewModelLocator.Instance.TryGetStockName(res.SymbolName);
                     if (string.IsNullOrEmpty(symbolName))
                         return;
                     lock (this.LocationBinaryOrderSource)

@@ -163,7 +163,7 @@ namespace Torvavan.ViewModel
         /// Looks up a quotation's StockName by StockCode. Returns null when there is no match or an
         /// error occurs.
         /// </summary>
-        public string TryGetValueForQuotaion(string code)
+        public string TryGetStockName(string code)
         {
             try
             {
