@@ -27,13 +27,13 @@ namespace Torvavan.ViewModel
             if (TradeModes == null) { TradeModes = new List<TradeMode>(); }
             try
             {
-                string[] Parameter = ConfigurationManager.AppSettings["TradeMethod"].Trim().Split(new char[] { ';' });
-                foreach (var item in Parameter)
+                string[] entries = ConfigurationManager.AppSettings["TradeMethod"].Trim().Split(new char[] { ';' });
+                foreach (var item in entries)
                 {
-                    var tempModel = item.Split(new char[] { ':' });
-                    if (tempModel != null && tempModel.Length > 1)
+                    var parts = item.Split(new char[] { ':' });
+                    if (parts != null && parts.Length > 1)
                     {
-                        TradeModes.Add(new TradeMode() { Methods = (TradeMethods)Enum.Parse(typeof(TradeMethods), tempModel[0]), Caption = tempModel[1] });
+                        TradeModes.Add(new TradeMode() { Methods = (TradeMethods)Enum.Parse(typeof(TradeMethods), parts[0]), Caption = parts[1] });
                     }
                 }
             }
