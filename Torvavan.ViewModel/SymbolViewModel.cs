@@ -262,21 +262,20 @@ namespace Torvavan.ViewModel
                     // Coefficient requests are only issued when there is at least one symbol.
                     if (result.Data != null && result.Data.Count != 0)
                     {
-                        var temp = result.Data;
                         // The lock is held only while the task is started, not while it enumerates
                         // the list.
-                        lock (temp)
+                        lock (result.Data)
                         {
                             // Issues one TradeCycle request per displayed symbol in the
                             // background. The results are not kept here, and the list is returned
                             // without waiting for them.
                             Task.Run(() =>
                             {
-                                foreach (var item in temp)
+                                foreach (var item in result.Data)
                                 {
                                     // For example, symbolID 5 and userType 2 give the key "5_2".
                                     var key = item.symbolID.ToString() + "_" + ViewModelLocator.Instance.UserVM.User.userType;
-                                    var IncRiskgroup = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, key);
+                                    iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, key);
                                 }
                             });
                         }
