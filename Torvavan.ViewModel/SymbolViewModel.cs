@@ -311,9 +311,9 @@ namespace Torvavan.ViewModel
                     {
                         // For "1H" data a reversed copy is shown, so the cached collection's own
                         // order stays untouched.
-                        List<risk_group_inc> ListRemp = new List<risk_group_inc>(temp);
-                        ListRemp.Reverse();
-                        LocationRiskGroupIncSource = new ObservableCollection<risk_group_inc>(ListRemp);
+                        List<risk_group_inc> reversed = new List<risk_group_inc>(temp);
+                        reversed.Reverse();
+                        LocationRiskGroupIncSource = new ObservableCollection<risk_group_inc>(reversed);
                     }
                     else
                     {
