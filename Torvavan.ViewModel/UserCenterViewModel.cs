@@ -71,16 +71,16 @@ namespace Torvavan.ViewModel
         {
             get
             {
-                ObservableCollection<TradeEngine.Model.symbols> obj = null;
+                ObservableCollection<TradeEngine.Model.symbols> symbolSource = null;
                 try
                 {
-                    obj = new ObservableCollection<TradeEngine.Model.symbols>() { new TradeEngine.Model.symbols() { symbolID = -100, cnName = "全部" } };
+                    symbolSource = new ObservableCollection<TradeEngine.Model.symbols>() { new TradeEngine.Model.symbols() { symbolID = -100, cnName = "全部" } };
                     ObservableCollection<TradeEngine.Model.symbols> LocationSymbolSource = ViewModelLocator.Instance.SymbolVM.LocationSymbolSource;
                     if (LocationSymbolSource != null)
                     {
                         foreach (var item in LocationSymbolSource)
                         {
-                            obj.Add(item);
+                            symbolSource.Add(item);
                         }
                     }
                 }
@@ -88,7 +88,7 @@ namespace Torvavan.ViewModel
                 {
                     Common.Logger.Error(System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
                 }
-                return obj;
+                return symbolSource;
             }
             set
             {
@@ -102,12 +102,12 @@ namespace Torvavan.ViewModel
         {
             get
             {
-                ObservableCollection<Models.DBModels.risk_group_inc> obj = new ObservableCollection<Models.DBModels.risk_group_inc>() { new Models.DBModels.risk_group_inc() { optionType = "-100" } };
+                ObservableCollection<Models.DBModels.risk_group_inc> riskGroupIncSource = new ObservableCollection<Models.DBModels.risk_group_inc>() { new Models.DBModels.risk_group_inc() { optionType = "-100" } };
                 foreach (var item in ViewModelLocator.Instance.SymbolVM.LocationRiskGroupIncSource)
                 {
-                    obj.Add(item);
+                    riskGroupIncSource.Add(item);
                 }
-                return obj;
+                return riskGroupIncSource;
             }
             set
             {
