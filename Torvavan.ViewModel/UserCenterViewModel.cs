@@ -207,10 +207,10 @@ namespace Torvavan.ViewModel
                     //计算总金额
                     decimal allMoney = 0;
                     decimal profit = 0;
-                    foreach (var itemDate in result.Data.IResult)
+                    foreach (var order in result.Data.IResult)
                     {
-                        allMoney = allMoney + itemDate.amount;
-                        profit = profit + itemDate.profit;
+                        allMoney = allMoney + order.amount;
+                        profit = profit + order.profit;
                     }
                     this.Profit = profit.ToString("f");
                     this.AllMoney = allMoney.ToString("f");
@@ -222,7 +222,7 @@ namespace Torvavan.ViewModel
                     _ThreadHelper = new Common.ThreadHelper();
                     _ThreadHelper.Start(() =>
                     {
-                        var temp = DateTime.Now;
+                        var now = DateTime.Now;
                         bool isexec = false;
                         bool isfinish = false;
                         for (int i = 0; i < result.Data.IResult.Count; i++)
@@ -243,10 +243,10 @@ namespace Torvavan.ViewModel
                                     }
                                 }
 
-                                var interval = temp - StartTime;
+                                var interval = now - StartTime;
                                 var beginCount = item.currentTime - item.time;
-                                var newDate = new TimeSpan(0, 0, Convert.ToInt32(beginCount.TotalSeconds - interval.TotalSeconds));
-                                if (newDate.TotalSeconds <= 0)
+                                var remaining = new TimeSpan(0, 0, Convert.ToInt32(beginCount.TotalSeconds - interval.TotalSeconds));
+                                if (remaining.TotalSeconds <= 0)
                                 {
                                     item.CountDown = "--:--:--";
                                     item.CountDownPercent = 0;
@@ -254,8 +254,8 @@ namespace Torvavan.ViewModel
                                 }
                                 else
                                 {
-                                    item.CountDown = string.Format("{0:hh\\:mm\\:ss}", newDate);
-                                    var m = newDate.TotalSeconds / (item.currentTime - item.openTime).TotalSeconds;
+                                    item.CountDown = string.Format("{0:hh\\:mm\\:ss}", remaining);
+                                    var m = remaining.TotalSeconds / (item.currentTime - item.openTime).TotalSeconds;
                                     item.CountDownPercent = m > 1 ? 1 : m;
                                     if (item.currentRate > item.originalRate)
                                     {
