@@ -605,7 +605,6 @@ namespace Torvavan.ViewModel
                         // MultiDayMinute into minute-trend mode. The literal must match in every
                         // one of them.
                         MinuteTrend = "分时";
-                        string symbolName = SelectedSymbolItem.symbolName;
                         //生成分时图
                         CandleSource = idatacenter.GetData<CandleLine>(DataType.MinuteTrend, SelectedSymbolItem.symbolName);
                         // The candle chart's main indicator does not belong on the trend.
