@@ -614,8 +614,8 @@ namespace Torvavan.ViewModel
                         // here.
                         Task.Factory.StartNew(() =>
                         {
-                            string temp = SelectedSymbolItem.symbolName + "_" + 1;
-                            idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, temp);
+                            string key = SelectedSymbolItem.symbolName + "_" + 1;
+                            idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, key);
                         });
                         if (CandleSource == null || CandleSource.Count == 0)
                         {
@@ -658,9 +658,9 @@ namespace Torvavan.ViewModel
                 {
                     if (SelectMultiDays > 0 && SelectMultiDays < MaxDays)
                     {
-                        string temp = SelectedSymbolItem.symbolName + "_" + SelectMultiDays;
+                        string key = SelectedSymbolItem.symbolName + "_" + SelectMultiDays;
                         //获取多日分时图
-                        CandleSource = idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, temp);
+                        CandleSource = idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, key);
                         if (CandleSource != null)
                         {
                             UpdateSubIndSource();
@@ -674,8 +674,8 @@ namespace Torvavan.ViewModel
                             int days = SelectMultiDays + 1;
                             if (days < MaxDays)
                             {
-                                string temp2 = SelectedSymbolItem.symbolName + "_" + days;
-                                idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, temp2);
+                                string nextKey = SelectedSymbolItem.symbolName + "_" + days;
+                                idatacenter.GetData<CandleLine>(DataType.MultiMinuteTrend, nextKey);
                             }
                         });
 
