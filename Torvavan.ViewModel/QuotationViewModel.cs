@@ -105,7 +105,7 @@ namespace Torvavan.ViewModel
                         {
                             // A new object replaces the row instead of updating it, so the
                             // collection raises a replace notification and the row redraws.
-                            QuotationModel temp = new QuotationModel
+                            QuotationModel newRow = new QuotationModel
                             {
                                 CurrentPrice = (float)res.CurrentPrice,
                                 CurrentTime = res.CurrentTime,
@@ -116,11 +116,11 @@ namespace Torvavan.ViewModel
                             // its default when unchanged. For example, 1.20 to 1.25 gives 1.
                             if (Quotations[i].CurrentPrice > res.CurrentPrice)
                             {
-                                temp.ChangeType = -1;
+                                newRow.ChangeType = -1;
                             }
                             if (Quotations[i].CurrentPrice < res.CurrentPrice)
                             {
-                                temp.ChangeType = 1;
+                                newRow.ChangeType = 1;
                             }
                             // Row replacement is marshalled to the UI thread because
                             // ObservableCollection bindings need changes made on the dispatcher
@@ -129,7 +129,7 @@ namespace Torvavan.ViewModel
                             {
                                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                          {
-                                             Quotations[i] = temp;
+                                             Quotations[i] = newRow;
                                          });
 
                             }
