@@ -301,24 +301,24 @@ namespace Torvavan.ViewModel
             try
             {
                 string Key = symbolId + "_" + userType;
-                ObservableCollection<risk_group_inc> temp = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
+                ObservableCollection<risk_group_inc> riskGroups = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
                 // A null lookup leaves LocationRiskGroupIncSource unchanged.
-                if (temp != null)
+                if (riskGroups != null)
                 {
-                    // An empty collection throws at temp[0]; the catch logs it and the current
+                    // An empty collection throws at riskGroups[0]; the catch logs it and the current
                     // source is kept.
-                    if (temp[0].optionType == "1H")
+                    if (riskGroups[0].optionType == "1H")
                     {
                         // For "1H" data a reversed copy is shown, so the cached collection's own
                         // order stays untouched.
-                        List<risk_group_inc> reversed = new List<risk_group_inc>(temp);
+                        List<risk_group_inc> reversed = new List<risk_group_inc>(riskGroups);
                         reversed.Reverse();
                         LocationRiskGroupIncSource = new ObservableCollection<risk_group_inc>(reversed);
                     }
                     else
                     {
                         // For other option types the cached collection instance itself is bound.
-                        LocationRiskGroupIncSource = temp;
+                        LocationRiskGroupIncSource = riskGroups;
                     }
                 }
             }
@@ -339,12 +339,12 @@ namespace Torvavan.ViewModel
             try
             {
                 string Key = symbolId + "_" + userType;
-                ObservableCollection<risk_group_inc> temp = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
-                if (temp != null)
+                ObservableCollection<risk_group_inc> riskGroups = iDatacenter.GetData<ObservableCollection<risk_group_inc>>(DataType.TradeCycle, Key);
+                if (riskGroups != null)
                 {
                     // Returns a copy, so callers can change the list without touching the cached
                     // collection.
-                    return new List<risk_group_inc>(temp);
+                    return new List<risk_group_inc>(riskGroups);
                 }
             }
             catch (Exception ex)
