@@ -45,7 +45,7 @@ namespace ObtaRio
 
         public static readonly DependencyProperty LowPriceProperty = DependencyProperty.Register("LowPrice", typeof(double), typeof(CandleChart));
 
-        public static readonly DependencyProperty PerPointWidthPrperty = DependencyProperty.Register("PerPointWidth", typeof(double), typeof(CandleChart), new PropertyMetadata(1.0));
+        public static readonly DependencyProperty PerPointWidthProperty = DependencyProperty.Register("PerPointWidth", typeof(double), typeof(CandleChart), new PropertyMetadata(1.0));
 
         public static readonly DependencyProperty PerPriceHeightProperty = DependencyProperty.Register("PerPriceHeight", typeof(double), typeof(CandleChart), new PropertyMetadata(1.0));
 
@@ -323,7 +323,7 @@ namespace ObtaRio
             catch (Exception ex)
             { Logger.Error(MethodBase.GetCurrentMethod().Name, ex); }
         }
-        public static readonly DependencyProperty CandleLineTypeProperty =
+        public static readonly DependencyProperty CandleTypeProperty =
             DependencyProperty.Register("CandleType", typeof(LineType), typeof(CandleChart), new PropertyMetadata(LineType.CandleLine_Soild, OnCandleLineTypeChanged));
 
 
@@ -393,8 +393,8 @@ namespace ObtaRio
         }
         public double PerPointWidth
         {
-            get { return (double)GetValue(PerPointWidthPrperty); }
-            set { SetValue(PerPointWidthPrperty, value); }
+            get { return (double)GetValue(PerPointWidthProperty); }
+            set { SetValue(PerPointWidthProperty, value); }
         }
         private double PerPriceHeight
         {
@@ -426,8 +426,8 @@ namespace ObtaRio
         }
         public LineType CandleType
         {
-            get { return (LineType)GetValue(CandleLineTypeProperty); }
-            set { SetValue(CandleLineTypeProperty, value); }
+            get { return (LineType)GetValue(CandleTypeProperty); }
+            set { SetValue(CandleTypeProperty, value); }
         }
         public double[] ArgsParam
         {

@@ -75,14 +75,14 @@ namespace ObtaRio
             set { SetValue(DrawFlgProperty, value); }
         }
 
-        public static readonly DependencyProperty StartXserPrperty =
+        public static readonly DependencyProperty StartXserProperty =
              DependencyProperty.Register("StartXser", typeof(int), typeof(CandleIndChart),
              new PropertyMetadata(0));
 
         public int StartXser
         {
-            get { return (int)GetValue(StartXserPrperty); }
-            set { SetValue(StartXserPrperty, value); }
+            get { return (int)GetValue(StartXserProperty); }
+            set { SetValue(StartXserProperty, value); }
         }
 
         public static readonly DependencyProperty EndXserProperty =
