@@ -44,14 +44,14 @@ namespace ObtaRio
 
         public static readonly DependencyProperty DrawFlgProperty =
              DependencyProperty.Register("DrawFlg", typeof(int), typeof(CandleIndChart),
-             new PropertyMetadata(0, OnStartXserChanged));
+             new PropertyMetadata(0, OnDrawFlgChanged));
 
         /// <summary>
         /// Any change to DrawFlg triggers a full refilter and redraw. Writing the same value does
         /// nothing, so callers must change it to force a redraw. StartXser, EndXser and IndSource
         /// have no callbacks and take effect only through this.
         /// </summary>
-        private static void OnStartXserChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnDrawFlgChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
             {
@@ -280,7 +280,7 @@ namespace ObtaRio
                     return;
                 }
                 CrossLine();
-                DrawVolumeBarChart();
+                DrawIndicatorLines();
             }
             catch (Exception ex)
             {
@@ -640,7 +640,7 @@ namespace ObtaRio
             }
         }
 
-        private void DrawVolumeBarChart()
+        private void DrawIndicatorLines()
         {
             try
             {
