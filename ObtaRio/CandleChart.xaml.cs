@@ -453,7 +453,7 @@ namespace ObtaRio
 
         private List<CandleLine> CandleList { get; set; }
 
-        private List<CandleLine> MaIndsource { get; set; }
+        private List<CandleLine> MADrawingData { get; set; }
 
 
         public event PropertyChangedEventHandler PropertyChanged;//INotifyPropertyChanged
@@ -531,7 +531,7 @@ namespace ObtaRio
         {
             try
             {
-                MaIndsource = new List<CandleLine>();
+                MADrawingData = new List<CandleLine>();
                 if (MAIndSource != null && MAIndSource.Count != 0)
                 {
                     for (int i = 0; i < MAIndSource.Count; i++)
@@ -542,17 +542,17 @@ namespace ObtaRio
                             if (data != null)
                             {
                                 CandleLine candle = new CandleLine(new ObservableCollection<CandlePoint>(data));
-                                MaIndsource.Add(candle);
+                                MADrawingData.Add(candle);
 
                             }
                             else
                             {
-                                MaIndsource.Add(new CandleLine());
+                                MADrawingData.Add(new CandleLine());
                             }
                         }
                         else
                         {
-                            MaIndsource.Add(new CandleLine());
+                            MADrawingData.Add(new CandleLine());
                         }
                     }
                 }
@@ -623,16 +623,16 @@ namespace ObtaRio
                 #region 取周期值最大与最小值
                 // MA values widen the price range so overlays stay on the canvas. When there are
                 // no bars, the range starts from 0, so 0 stays inside it.
-                if (MaIndsource != null && MaIndsource.Count != 0)
+                if (MADrawingData != null && MADrawingData.Count != 0)
                 {
-                    for (int i = 0; i < MaIndsource.Count; i++)
+                    for (int i = 0; i < MADrawingData.Count; i++)
                     {
-                        if (MaIndsource[i] != null && MaIndsource[i].Count != 0)
+                        if (MADrawingData[i] != null && MADrawingData[i].Count != 0)
                         {
-                            if (MaxPrice_top < MaIndsource[i].Max(n => n.Price))
-                                MaxPrice_top = MaIndsource[i].Max(n => n.Price);
-                            if (MinPrice_top > (MaIndsource[i].Min(n => n.Price)))
-                                MinPrice_top = MaIndsource[i].Min(n => n.Price);
+                            if (MaxPrice_top < MADrawingData[i].Max(n => n.Price))
+                                MaxPrice_top = MADrawingData[i].Max(n => n.Price);
+                            if (MinPrice_top > (MADrawingData[i].Min(n => n.Price)))
+                                MinPrice_top = MADrawingData[i].Min(n => n.Price);
                         }
                     }
                 }
@@ -716,7 +716,7 @@ namespace ObtaRio
                 titleLine.Text = MainLineTypeStr;
                 List<IndTitleModel> indlist = new List<IndTitleModel>();
                 var colors = DicDrawingTools.LineBrushes;
-                if (MaIndsource != null && MaIndsource.Count != 0 && MainIndConfig != null)
+                if (MADrawingData != null && MADrawingData.Count != 0 && MainIndConfig != null)
                 {
 
                     if (MainIndConfig.Name == "MA")
@@ -724,17 +724,17 @@ namespace ObtaRio
                         // The i-th MA line is labelled with the i-th period here, so line order in
                         // the source must follow this array.
                         ArgsParam = new double[] { 5, 10, 20, 40, 60 };//均线参数
-                        for (int i = 0; i < MaIndsource.Count; i++)
+                        for (int i = 0; i < MADrawingData.Count; i++)
                         {
-                            if (MaIndsource[i] != null && MaIndsource[i].Count != 0)
+                            if (MADrawingData[i] != null && MADrawingData[i].Count != 0)
                             {
                                 if (xser == -1)
                                 {
-                                    indlist.Add(new IndTitleModel { ForeColor = colors[i], IndName = "MA" + ArgsParam[i], IndValue = MaIndsource[i].LastOrDefault().Price });
+                                    indlist.Add(new IndTitleModel { ForeColor = colors[i], IndName = "MA" + ArgsParam[i], IndValue = MADrawingData[i].LastOrDefault().Price });
                                 }
                                 else
                                 {
-                                    var pointvalue = MaIndsource[i].ToList().Find(n => n.XSerial == xser);
+                                    var pointvalue = MADrawingData[i].ToList().Find(n => n.XSerial == xser);
                                     if (pointvalue != null)
                                     {
                                         indlist.Add(new IndTitleModel { ForeColor = colors[i], IndName = "MA" + ArgsParam[i], IndValue = pointvalue.Price });
@@ -762,11 +762,11 @@ namespace ObtaRio
                             {
                                 if (xser == -1)
                                 {
-                                    indlist.Add(new IndTitleModel { ForeColor = colors[i], IndName = linename[i], IndValue = MaIndsource[i].LastOrDefault().Price });
+                                    indlist.Add(new IndTitleModel { ForeColor = colors[i], IndName = linename[i], IndValue = MADrawingData[i].LastOrDefault().Price });
                                 }
                                 else
                                 {
-                                    var pointvalue = MaIndsource[i].ToList().Find(n => n.XSerial == xser);
+                                    var pointvalue = MADrawingData[i].ToList().Find(n => n.XSerial == xser);
                                     if (pointvalue != null)
                                     {
                                         indlist.Add(new IndTitleModel { ForeColor = colors[i], IndName = linename[i], IndValue = pointvalue.Price });
@@ -993,14 +993,14 @@ namespace ObtaRio
             {
                 DrawingContext drawingcontext = mainCanvas.GetVisualFromKey("3PolyLine").RenderOpen();
                 List<Brush> colors = DicDrawingTools.LineBrushes;
-                if (MaIndsource != null && MaIndsource.Count != 0)
+                if (MADrawingData != null && MADrawingData.Count != 0)
                 {
-                    for (int i = 0; i < MaIndsource.Count; i++)
+                    for (int i = 0; i < MADrawingData.Count; i++)
                     {
-                        if (MaIndsource[i] != null && MaIndsource[i].Count != 0)
+                        if (MADrawingData[i] != null && MADrawingData[i].Count != 0)
                         {
                             // Colours are picked by line index, matching the title colours.
-                            DicDrawingTools.DrawPolyLine(MaIndsource[i], drawingcontext, PerPointWidth, PerPriceHeight, MaxPrice_topDrawing, colors[i], StartXSer);
+                            DicDrawingTools.DrawPolyLine(MADrawingData[i], drawingcontext, PerPointWidth, PerPriceHeight, MaxPrice_topDrawing, colors[i], StartXSer);
                         }
                     }
                 }
