@@ -113,7 +113,7 @@ namespace ObtaRio
             var kline = (CandleChart)d;
             // A new product or cycle drops zoom state, so the next data load shows the newest bars
             // again.
-            kline.isrockChanged = false;
+            kline.isScrollChanged = false;
             kline.isAreaZoom = false;
 
         }
@@ -267,7 +267,7 @@ namespace ObtaRio
                         {
                             // Minute-trend mode ignores every zoom and scroll flag and always
                             // shows the whole series.
-                            isAreaZoom = false; isUpOrDownKeyDown = false; isRightOrLeftKeydown = false; isrockChanged = false;
+                            isAreaZoom = false; isUpOrDownKeyDown = false; isRightOrLeftKeydown = false; isScrollChanged = false;
                             StartXSer = CandleSource[0].XSerial; EndXSer = CandleSource[CandleSource.Count - 1].XSerial;
                             DrawingCandleData = CandleSource;//分时直接显示全部数据
                         }
@@ -873,7 +873,7 @@ namespace ObtaRio
         FontWeight fontweight = DicDrawingTools.FontWeight_Normal;
         SolidColorBrush linecolor = new SolidColorBrush(DicDrawingTools.CrossLineColor);
         double CrossLine_pointWidth = 0.5;
-        double canvasale = 0.9;
+        double canvasScale = 0.9;
         private void DrawingCrossLineAndText()
         {
             try
@@ -1166,7 +1166,7 @@ namespace ObtaRio
         /// </summary>
         Point startPoint = new Point(int.MinValue, int.MinValue);
         Point endPoint = new Point(int.MinValue, int.MinValue);
-        bool IsMouseDoubleClick, isRightOrLeftKeydown, isUpOrDownKeyDown, isrockChanged, userContextMenu;
+        bool IsMouseDoubleClick, isRightOrLeftKeydown, isUpOrDownKeyDown, isScrollChanged, userContextMenu;
         bool isAreaCountRectShow = false;//显示区域统计矩形
 
         private void GetMouseMoveValueAndTime(Point mouseposition, Point offset)
@@ -1422,7 +1422,7 @@ namespace ObtaRio
                             }
                             else
                             {
-                                isUpOrDownKeyDown = true; isrockChanged = true; isRightOrLeftKeydown = false;
+                                isUpOrDownKeyDown = true; isScrollChanged = true; isRightOrLeftKeydown = false;
                                 // At the newest bar, zooming moves the start forward so the newest
                                 // bar stays visible. Elsewhere the end moves back. Either way the
                                 // window never gets narrower than zoomNumbers.
@@ -1462,7 +1462,7 @@ namespace ObtaRio
                             }
                             else
                             {
-                                isUpOrDownKeyDown = true; isrockChanged = true;
+                                isUpOrDownKeyDown = true; isScrollChanged = true;
                                 // Fully zoomed out at the newest bar, so there is nothing to do.
                                 if (EndXSer == CandleSource[CandleSource.Count - 1].XSerial && StartXSer == 0) { isAreaZoom = false; Keyboard.Focus(this); return; }
                                 else if (EndXSer == CandleSource[CandleSource.Count - 1].XSerial)
@@ -1501,7 +1501,7 @@ namespace ObtaRio
                             // The first Right press without a crosshair starts at the window's
                             // first bar. Stepping past the end slides the whole window right by
                             // one until the newest bar is reached.
-                            isrockChanged = true; isUpOrDownKeyDown = false; isRightOrLeftKeydown = true; xserKeydown = xserKeydown + 1;
+                            isScrollChanged = true; isUpOrDownKeyDown = false; isRightOrLeftKeydown = true; xserKeydown = xserKeydown + 1;
                             if (!IsMouseDoubleClick) { xserKeydown = StartXSer; SetWinPopPosition(); IsMouseDoubleClick = true; }
                             if (xserKeydown < StartXSer) { xserKeydown = StartXSer; }
                             if (xserKeydown > EndXSer)
@@ -1526,7 +1526,7 @@ namespace ObtaRio
                         }
                     case Key.Left:
                         {
-                            isrockChanged = true; isRightOrLeftKeydown = true; xserKeydown = xserKeydown - 1;
+                            isScrollChanged = true; isRightOrLeftKeydown = true; xserKeydown = xserKeydown - 1;
                             // The first Left press starts at the window's last bar. Stepping
                             // before the start slides the window left by one until serial 0.
                             if (!IsMouseDoubleClick) { xserKeydown = EndXSer; SetWinPopPosition(); IsMouseDoubleClick = true; }
@@ -1555,7 +1555,7 @@ namespace ObtaRio
                 try
                 {
                     // Once the window ends on the newest bar, the scroll flag is cleared.
-                    if (EndXSer == CandleSource.LastOrDefault().XSerial) { isrockChanged = false; }
+                    if (EndXSer == CandleSource.LastOrDefault().XSerial) { isScrollChanged = false; }
                 }
                 catch (Exception)
                 {
