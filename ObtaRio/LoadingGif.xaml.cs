@@ -17,7 +17,7 @@ namespace ObtaRio
     /// </summary>
     public partial class LoadingGif : UserControl
     {
-        bool isWhile = false;
+        bool isSpinning = false;
         /// <summary>
         /// Counts the loops started; a loop runs on only while it is the latest one.
         /// </summary>
@@ -40,12 +40,12 @@ namespace ObtaRio
                 }));
                 // Set before the thread starts so the loop's first check already sees true; Stop
                 // clears it to end the loop, and a later Start ends it by taking a new number.
-                isWhile = true;
+                isSpinning = true;
                 int number = ++loopNumber;
 
                 new System.Threading.Thread(() =>
                 {
-                    while (isWhile && number == loopNumber)
+                    while (isSpinning && number == loopNumber)
                     {
                         // The worker thread cannot touch SpinnerRotate directly, so each step is
                         // queued to the UI dispatcher.
@@ -80,7 +80,7 @@ namespace ObtaRio
                        this.Visibility = System.Windows.Visibility.Hidden;
                    }));
 
-                isWhile = false;
+                isSpinning = false;
             }
             catch (Exception ex)
             {
