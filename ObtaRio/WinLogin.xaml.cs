@@ -65,12 +65,12 @@ namespace ObtaRio
                 else
                     isRecord.IsChecked = false;
 
-                bool ireagr;
+                bool isAgreed;
                 // Anything bool.TryParse rejects, including a node never written, leaves the terms
                 // box unchecked.
-                if (bool.TryParse(agreementValue, out ireagr))
+                if (bool.TryParse(agreementValue, out isAgreed))
                 {
-                    isAgreement.IsChecked = ireagr;
+                    isAgreement.IsChecked = isAgreed;
                 }
                 else
                     isAgreement.IsChecked = false;
