@@ -23,11 +23,11 @@ namespace ObtaRio.UserUC.PgUserCenter
         /// <summary>
         /// 显示或隐藏银行卡列表
         /// </summary>
-        /// <param name="isShow"></param>
-        private void DisplayBank(Visibility isShow)
+        /// <param name="visibility"></param>
+        private void DisplayBank(Visibility visibility)
         {
-            this.tbBankType.Visibility = isShow;
-            this.cbBankType.Visibility = isShow;
+            this.tbBankType.Visibility = visibility;
+            this.cbBankType.Visibility = visibility;
         }
         //充值
         private void Button_Click(object sender, RoutedEventArgs e)
