@@ -17,7 +17,7 @@ namespace ObtaRio
         /// <summary>
         /// Page 1 with this page size fetches up to 10000 orders in one request.
         /// </summary>
-        private int pageCount = 10000;
+        private int pageSize = 10000;
         public OrderGrid()
         {
             InitializeComponent();
@@ -39,7 +39,7 @@ namespace ObtaRio
                     // the thread that owns the bound grid. Orders are queued before the account.
                     this.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        ViewModelLocator.Instance.UserCenterVM.QueryOrderByCurrentDay(page, pageCount, string.Format(" where userid = {0}", ViewModelLocator.Instance.UserID), "desc");
+                        ViewModelLocator.Instance.UserCenterVM.QueryOrderByCurrentDay(page, pageSize, string.Format(" where userid = {0}", ViewModelLocator.Instance.UserID), "desc");
                     }));
                     this.Dispatcher.BeginInvoke(new Action(() =>
                     {
