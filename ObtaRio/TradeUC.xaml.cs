@@ -24,7 +24,7 @@ namespace ObtaRio
         {
             InitializeComponent();
             // Order results from the shared user-center view model come back through this event.
-            ViewModelLocator.Instance.UserCenterVM.OnOrderDefeatEvent += new UserCenterViewModel.OrderDefeat(BinaryOrderVM_OrderDefeatEvent);
+            ViewModelLocator.Instance.UserCenterVM.OnOrderDefeatEvent += new UserCenterViewModel.OrderDefeat(UserCenterVM_OnOrderDefeatEvent);
         }
 
 		void UserControl_Loaded(object sender, RoutedEventArgs e)
@@ -290,7 +290,7 @@ namespace ObtaRio
             }
         }
 
-        private void BinaryOrderVM_OrderDefeatEvent(ServiceResult<string> res)
+        private void UserCenterVM_OnOrderDefeatEvent(ServiceResult<string> res)
         {
             try
             {
