@@ -238,24 +238,24 @@ namespace ObtaRio
                     var symbol = cb.SelectedItem as symbols;
                     if (symbol != null)
                     {
-                        var temp = ViewModelLocator.Instance.QuotationVM.Quotations;
-                        if (temp != null)
+                        var quotations = ViewModelLocator.Instance.QuotationVM.Quotations;
+                        if (quotations != null)
                         {                           
-                            for (int i = 0; i < temp.Count; i++)
+                            for (int i = 0; i < quotations.Count; i++)
                             {
-                                if (temp[i].StockName == symbol.cnName)
+                                if (quotations[i].StockName == symbol.cnName)
                                 {
-                                    this.currentPriceTxt.Text = temp[i].CurrentPrice.ToString();
+                                    this.currentPriceTxt.Text = quotations[i].CurrentPrice.ToString();
                                     // A for-loop variable is captured by reference, so the break
                                     // right after is what keeps i at the matched index when this
-                                    // task reads temp[i].
+                                    // task reads quotations[i].
                                     Task.Run(() =>
                                     {
                                         ViewModelLocator.Instance.QuotationVM.SelectedQuotation = new QuotationModel()
                                         {
-                                            CurrentPrice = temp[i].CurrentPrice,
-                                            StockCode = temp[i].StockCode,
-                                            StockName = temp[i].StockName
+                                            CurrentPrice = quotations[i].CurrentPrice,
+                                            StockCode = quotations[i].StockCode,
+                                            StockName = quotations[i].StockName
                                         };
                                     });
                                     break;
