@@ -219,8 +219,7 @@ namespace ObtaRio
             {
                 // A long value beyond int range makes int.Parse throw, so the stake keeps its old
                 // value; a null argument sets it to 0.
-                var temp = obj == null ? 0 : int.Parse(obj.ToString());
-                TRADEMONEY = temp;
+                TRADEMONEY = obj == null ? 0 : int.Parse(obj.ToString());
             }
             catch (Exception ex)
             {
