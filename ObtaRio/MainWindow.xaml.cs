@@ -69,7 +69,7 @@ namespace ObtaRio
 
         private void FundIn_Click(object sender, RoutedEventArgs e)
         {
-            WinUserCenter.FunInClicked();
+            WinUserCenter.FundInClicked();
         }
 
         private void Window_Closed(object sender, EventArgs e)

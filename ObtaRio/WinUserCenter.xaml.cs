@@ -85,7 +85,7 @@ namespace ObtaRio
                 // Width becomes 70% of the work area, e.g. 1920 gives 1344; Height keeps its XAML
                 // value, capped by MaxHeight.
                 this.Width = global::Torvavan.Common.WindowHelper.GetWorkSpace().Width * 0.7;
-                // The user info page is the default; a page FunInClicked already asked for stays.
+                // The user info page is the default; a page FundInClicked already asked for stays.
                 if (frame.Source == null)
                     frame.Navigate(new System.Uri("UserUC/PgUserCenter/PgUserInfo.xaml", System.UriKind.Relative));
             }
@@ -121,7 +121,7 @@ namespace ObtaRio
             }
         }
         private static WinUserCenter win;
-        public static void FunInClicked()
+        public static void FundInClicked()
         {
             try
             {
