@@ -182,10 +182,8 @@ namespace ObtaRio
                 if (e.NewValue != null || e.OldValue != null)
                 {
                     // Handlers move from the old source to the new one; either may be null.
-                    CandleLine source = (CandleLine)e.NewValue,
-                     oldsource = (CandleLine)e.OldValue;
-                    INotifyCollectionChanged newValue = source;
-                    INotifyCollectionChanged oldValue = oldsource;
+                    INotifyCollectionChanged newValue = (CandleLine)e.NewValue;
+                    INotifyCollectionChanged oldValue = (CandleLine)e.OldValue;
                     if (newValue != null)
                     {
                         newValue.CollectionChanged += (((CandleChart)d).CandleDataCollectionChanged);
